@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns 180 degrees about the pivot on each mouse release.
+/// </summary>
+public class RotateTile : MonoBehaviour
+{
+	public Transform pivot;
+	private bool rotate;
+	private float currAngle;
+	private float targetAngle;
+
+	// Use this for initialization
+	void Start ()
+	{
+		currAngle = transform.rotation.eulerAngles.z;
+		targetAngle = currAngle + 180;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (Input.GetMouseButtonUp (0)) {
+			rotate = true;
+		}
+		if (rotate == true) {
+			// Moves the pivot to the origin, rotates, then moves back, so the spin is about the
+			// pivot.
+			transform.position += transform.rotation * pivot.position;
+			float angle = currAngle + Time.deltaTime * 100;
+			if (angle > targetAngle) {
+				angle = targetAngle;
+				currAngle = angle;
+				targetAngle = currAngle + 180;
+				rotate = false;
+			}
+			// Rotate adds angle to the current rotation, which already includes all earlier steps.
+			transform.Rotate (0, 0, angle);
+			transform.position -= transform.rotation * pivot.position;
+		}
+	}
+}

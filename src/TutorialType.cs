@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for tutorial pages; Next is overridden to advance.
+/// </summary>
+public class TutorialType : MonoBehaviour
+{
+	virtual public void Next ()
+	{
+	}
+}
