@@ -379,8 +379,42 @@ public class GameManager : ISingleton<GameManager> {
 		}
 	}
 
+	/// <summary>
+	/// Takes a puzzle's number as PackNumber shows it, "pack - puzzle" counted from one, such as
+	/// "2 - 3", and starts that puzzle of the current type. Any other text, or a pack or puzzle that
+	/// does not exist, does nothing, as does a board that is moving or turning.
+	/// </summary>
 	public void NewGameFromInput(string gameNumber)
 	{
+		if (gameNumber == null) {
+			return;
+		}
+		string[] numbers = gameNumber.Split('-');
+		if (numbers.Length != 2) {
+			return;
+		}
+
+		int pack = 0;
+		int puzzle = 0;
+		if (int.TryParse(numbers[0].Trim(), out pack) == false || int.TryParse(numbers[1].Trim(), out puzzle) == false) {
+			return;
+		}
+
+		GameType gameType = GetCurrentGameType();
+		if (pack < 1 || pack > GetMaxPackCountFromGameType(gameType) || puzzle < 1 || puzzle > 5) {
+			return;
+		}
+
+		if (board != null) {
+			if (board.GetcurrentState() != Board.State.Game) {
+				return;
+			}
+			if (game.GetCurrentState() == ControlState.Rotating) {
+				return;
+			}
+		}
+
+		NewGame(gameType, pack - 1, puzzle - 1);
 	}
 
 	void SetColorTable(ColorSet cs)

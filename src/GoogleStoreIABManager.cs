@@ -23,6 +23,7 @@ public class GoogleStoreIABManager : InterfaceIAB
     }
 
     public void RestoreProduct() {
+        GoogleIAB.queryInventory(IABManager.skuName);
     }
 
     public string getShopItemName(uint dwIndex)

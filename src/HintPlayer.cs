@@ -103,7 +103,7 @@ public class HintPlayer : MonoBehaviour
         game.Unselect();
         ISingleton<SoundManager>.Instance.PlaySound("unselect");
 
-        game.SetCurrentGameState(GameState.Game);
+        game.SetCurrentGameState(GameState.Normal);
         game.SetCurrentState(ControlState.Select);
 
         // Input is released only after the state is set back to Select.

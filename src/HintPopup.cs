@@ -35,7 +35,8 @@ public class HintPopup : MonoBehaviour
         int tileSetIndex = packSet.lstTileSet[puzzleIndex];
         TileSet tileSet = ISingleton<GameManager>.Instance.lstTileSet[tileSetIndex];
 
-        Board board = Board.CreateBoard(ISingleton<GameManager>.Instance, ISingleton<GameManager>.Instance.game, tileSet.packIndex, tileSetIndex, Board.BoardType.Hint, 0, packIndex, Pivot.InitializeOption.NoFix);
+        // The preview's tiles draw at the background's depth + 2 and their lines at + 3, above it.
+        Board board = Board.CreateBoard(ISingleton<GameManager>.Instance, ISingleton<GameManager>.Instance.game, tileSet.packIndex, tileSetIndex, Board.BoardType.Hint, 0, packIndex, background.depth + 1);
         board.transform.parent = boardTransform;
         board.transform.localScale = Vector3.one;
         board.transform.localPosition = new Vector3(-360, 0, 0);

@@ -59,12 +59,21 @@ public class IABEventListener : MonoBehaviour {
         foreach (GooglePurchase var in purchases) {
             Debug.Log("state-" + var.purchaseState);
             GoogleIAB.consumeProduct(var.productId);
+            if (RestoreFinished != null) {
+                RestoreFinished(var.productId);
+            }
+        }
+        if (purchases.Count == 0 && RestoreFailed != null) {
+            RestoreFailed("nothing owned");
         }
     }
 
 
     void queryInventoryFailedEvent( string error ) {
         Debug.Log( "queryInventoryFailedEvent: " + error );
+        if (RestoreFailed != null) {
+            RestoreFailed(error);
+        }
     }
     
     void purchaseCompleteAwaitingVerificationEvent(string purchaseData, string signature){

@@ -8,8 +8,16 @@ public class IABManager : MonoBehaviour {
     };
 
     void Start() {
+        IABEventListener.SuccessPurchase += RemoveAds;
+        IABEventListener.RestoreFinished += RemoveAds;
         Init();
         Debug.Log("Init IAB");
+    }
+
+    static void RemoveAds(string sku) {
+        if (sku == skuName[0]) {
+            ISingleton<GameManager>.Instance.SetRemoveAds();
+        }
     }
 
     public void Init() {

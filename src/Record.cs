@@ -131,8 +131,9 @@ public class Record
 	{
 		if (godMode)
 			return true;
-		// The first 3x3 pack is always unlocked, with no key needed.
-		if (gameType == GameType._3x3 && gameTypeIndex == 0)
+		// The first 2x2 pack, where the game begins, and the first 3x3 pack are always unlocked,
+		// with no key needed.
+		if ((gameType == GameType._2x2 || gameType == GameType._3x3) && gameTypeIndex == 0)
 			return true;
 		int v = PlayerPrefs.GetInt (GetUnlockName (gameType, gameTypeIndex), 0);
 		return v > 0;

@@ -25,6 +25,8 @@ public class ResultText : MonoBehaviour
 			foreach (GameObject go in chars) {
 				go.SetActive (true);
 			}
+			// Shown at once, with no crown glow or reverse to follow: the popup takes its buttons.
+			GameManager.Instance.gamePopup.animating = false;
 		}
 	}
 
@@ -46,6 +48,9 @@ public class ResultText : MonoBehaviour
 					}
 					if (GameManager.Instance.GetCurrentAllClear () == true) {
 						StartCoroutine (EnableCrownGlow ());
+					} else if (tweenPanelSize == null || GameManager.Instance.GetCurrentAllPackClear () == false) {
+						// Neither the crown glow nor the reverse follows: the popup takes its buttons.
+						GameManager.Instance.gamePopup.animating = false;
 					}
 					break;
 				}

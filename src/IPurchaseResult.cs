@@ -1,0 +1,10 @@
+public interface IPurchaseResult
+{
+    string getSKU();
+
+    string getUnique();
+
+    uint getShopID();
+
+    long getAccount();
+}

@@ -1,0 +1,174 @@
+using UnityEngine;
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+/// <summary>
+/// The start: builds the main scene, runs its first frame, then plays the player's input, one action
+/// a line, running frames between them. The end of input quits.
+/// </summary>
+public class Program {
+
+	/// <summary>
+	/// Frames run after each touch, click or key, so the game sees it before the next line.
+	/// </summary>
+	const float actionTime = 0.1f;
+
+	public MainScene scene;
+
+	public static void Main(string[] args)
+	{
+		Program program = new Program();
+		program.Start();
+		Console.WriteLine("Ready. Actions: press X Y, move X Y, release, click NAME, number TEXT, back, wait S, screen, quit");
+		program.Play(Console.In);
+	}
+
+	public void Start()
+	{
+		scene = MainScene.Build();
+		PlayerLoop.Frame();
+		scene.WireGame();
+		PlayerLoop.Run(actionTime);
+	}
+
+	/// <summary>
+	/// Plays every line until quit, the end of input, or the game quitting itself.
+	/// </summary>
+	public void Play(TextReader input)
+	{
+		string line;
+		while (PlayerLoop.QuitRequested == false && (line = input.ReadLine()) != null) {
+			if (Do(line) == false) {
+				break;
+			}
+		}
+		if (PlayerLoop.QuitRequested == false) {
+			Application.Quit();
+		}
+	}
+
+	/// <summary>
+	/// One line of input. Returns false on quit.
+	/// </summary>
+	public bool Do(string line)
+	{
+		string[] words = line.Trim().Split(new char[] { ' ' }, 2);
+		string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+		switch (words[0]) {
+		case "":
+			return true;
+		case "press":
+			UICamera.Press(Point(rest));
+			break;
+		case "move":
+			UICamera.Move(Point(rest));
+			break;
+		case "release":
+			UICamera.Release();
+			Input.PressMouseButtonUp(0);
+			break;
+		case "click":
+			GameObject go = GameObject.Find(rest);
+			if (go == null) {
+				Console.WriteLine("No button named " + rest + " on screen");
+				return true;
+			}
+			UICamera.Click(go);
+			Input.PressMouseButtonUp(0);
+			break;
+		case "number":
+			// The game screen's puzzle number field.
+			scene.gameManager.NewGameFromInput(rest);
+			break;
+		case "back":
+			Input.PressKeyUp(KeyCode.Escape);
+			break;
+		case "wait":
+			PlayerLoop.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+			return true;
+		case "screen":
+			Console.Write(Render());
+			return true;
+		case "quit":
+			return false;
+		default:
+			Console.WriteLine("Unknown action: " + line);
+			return true;
+		}
+		PlayerLoop.Run(actionTime);
+		return true;
+	}
+
+	static Vector2 Point(string text)
+	{
+		string[] xy = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+	}
+
+	/// <summary>
+	/// The renderer's stand-in: each screen and popup that is on, with its labels' text, its
+	/// sprites' names and its buttons, then each board's tile numbers row by row with the screen
+	/// point of each tile.
+	/// </summary>
+	public string Render()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject go in scene.screens) {
+			if (go.activeInHierarchy) {
+				sb.Append("[" + go.name + "]\n");
+				Describe(go.transform, sb);
+			}
+		}
+		foreach (string name in new string[] { "UILoading", "UINetworkStatus(Clone)" }) {
+			GameObject overlay = GameObject.Find(name);
+			if (overlay != null) {
+				sb.Append("[" + name + "]\n");
+				Describe(overlay.transform, sb);
+			}
+		}
+		return sb.ToString();
+	}
+
+	void Describe(Transform t, StringBuilder sb)
+	{
+		for (int i = 0; i < t.childCount; i++) {
+			Transform child = t.GetChild(i);
+			if (child.gameObject.activeSelf == false) {
+				continue;
+			}
+			Board board = child.GetComponent<Board>();
+			if (board != null) {
+				DescribeBoard(board, sb);
+				continue;
+			}
+			UILabel label = child.GetComponent<UILabel>();
+			UISprite sprite = child.GetComponent<UISprite>();
+			bool button = child.GetComponent<UIEventTrigger>() != null && child.GetComponent<BoxCollider2D>() != null;
+			if (label != null && label.text != string.Empty) {
+				sb.Append("  " + child.name + ": \"" + label.text + "\"\n");
+			} else if (button) {
+				sb.Append("  " + child.name + ": button" + (sprite != null && sprite.alpha < 1f ? " (dimmed)" : "") + "\n");
+			} else if (sprite != null && sprite.enabled && sprite.alpha > 0f && sprite.spriteName.StartsWith("button_shadow") == false) {
+				sb.Append("  " + child.name + ": sprite " + sprite.spriteName + "\n");
+			}
+			Describe(child, sb);
+		}
+	}
+
+	void DescribeBoard(Board board, StringBuilder sb)
+	{
+		int width = board.GetBoardWidth();
+		sb.Append("  Board " + board.GetBoardType() + " " + width + "x" + board.GetBoardHeight() + ", " + board.GetcurrentState() + " (tile number @ screen point):\n");
+		for (int y = 0; y < board.GetBoardHeight(); y++) {
+			sb.Append("   ");
+			for (int x = 0; x < width; x++) {
+				Tile tile = board.GetTile(y * width + x);
+				Vector3 p = scene.mainCamera.WorldToScreenPoint(tile.transform.position);
+				sb.Append(string.Format(CultureInfo.InvariantCulture, " {0,2} @ ({1:0},{2:0})", tile.tileNumber, p.x, p.y));
+			}
+			sb.Append("\n");
+		}
+	}
+}
