@@ -519,9 +519,27 @@ public class MainScene {
 		GameObject select = NewScreen("GameTypeSelect");
 		select.SetActive(false);
 		gameManager.gameTypeSelectScene = select;
+		Transform t = select.transform;
 		GameTypeSelect page = select.AddComponent<GameTypeSelect>();
-		Button("TypeSelectBack", select.transform, -300, 580, page, "PrevPage");
-		// TODO fields
+		// The background that FadeIn fades in over the game screen.
+		page.fadeWidget = Sprite(Child("TypeSelectBackground", t), "level_select_background", 720, 1280, 1);
+		Label(Child("TypeSelectTitle", t, 0, 520), "SELECT LEVEL", 10);
+		Button("TypeSelectBack", t, -300, 580, page, "PrevPage");
+
+		page.crownLabel = new UILabel[6];
+		page.lockObject = new GameObject[6];
+		page.newMark = new GameObject[6];
+		string[] names = { "2x2", "3x3", "3x4", "4x4", "4x5", "5x5" };
+		for (int i = 0; i < 6; i++) {
+			float y = 360 - i * 150;
+			GameObject button = Button("Type" + names[i], t, -100, y, page, "OnClickGameType", (GameType)i);
+			button.GetComponent<UISprite>().width = 360;
+			page.crownLabel[i] = Label(Child("Crowns" + names[i], t, 160, y), "", 12);
+			page.lockObject[i] = Child("Lock" + names[i], t, 240, y);
+			Sprite(page.lockObject[i], "lock", 60, 60, 12);
+			page.newMark[i] = Child("New" + names[i], t, 280, y + 30);
+			Sprite(page.newMark[i], "new", 60, 30, 12);
+		}
 	}
 
 	void CreatePackList()
@@ -529,10 +547,26 @@ public class MainScene {
 		GameObject list = NewScreen("PackList");
 		list.SetActive(false);
 		gameManager.packListScene = list;
+		Transform t = list.transform;
 		PackList page = list.AddComponent<PackList>();
 		gameManager.packListUI = page;
-		Button("PackListBack", list.transform, -300, 580, page, "PrevPage");
-		// TODO fields
+		Label(Child("PackListTitle", t, 0, 520), "PACKS", 10);
+		Button("PackListBack", t, -300, 580, page, "PrevPage");
+
+		page.itemParent = Child("PackItems", t, -240, 300).transform;
+		page.columns = 3;
+		page.cellSize = new Vector2(240, 240);
+
+		GameObject item = Inactive("PackItem", t);
+		Sprite(item, "pack_item", 200, 200, 10);
+		NGUITools.AddWidgetCollider(item);
+		Label(Child("Number", item.transform, 0, 30), "", 11);
+		for (int i = 0; i < 5; i++) {
+			Sprite(Child("Star" + i, item.transform, -70 + i * 35, -50), "star_off", 30, 30, 11);
+		}
+		Sprite(Child("Crown", item.transform, 0, 80), "crown", 60, 40, 12);
+		Sprite(Child("Lock", item.transform), "lock", 80, 80, 13);
+		page.itemTemplate = item;
 	}
 
 	/// <summary>

@@ -13,7 +13,7 @@ public class Program {
 	/// <summary>
 	/// Frames run after each touch, click or key, so the game sees it before the next line.
 	/// </summary>
-	const float actionTime = 0.1f;
+	const float actionTime = 0.3f;
 
 	public MainScene scene;
 
@@ -118,20 +118,20 @@ public class Program {
 		foreach (GameObject go in scene.screens) {
 			if (go.activeInHierarchy) {
 				sb.Append("[" + go.name + "]\n");
-				Describe(go.transform, sb);
+				Describe(go.transform, sb, "  ");
 			}
 		}
 		foreach (string name in new string[] { "UILoading", "UINetworkStatus(Clone)" }) {
 			GameObject overlay = GameObject.Find(name);
 			if (overlay != null) {
 				sb.Append("[" + name + "]\n");
-				Describe(overlay.transform, sb);
+				Describe(overlay.transform, sb, "  ");
 			}
 		}
 		return sb.ToString();
 	}
 
-	void Describe(Transform t, StringBuilder sb)
+	void Describe(Transform t, StringBuilder sb, string indent)
 	{
 		for (int i = 0; i < t.childCount; i++) {
 			Transform child = t.GetChild(i);
@@ -140,29 +140,29 @@ public class Program {
 			}
 			Board board = child.GetComponent<Board>();
 			if (board != null) {
-				DescribeBoard(board, sb);
+				DescribeBoard(board, sb, indent);
 				continue;
 			}
 			UILabel label = child.GetComponent<UILabel>();
 			UISprite sprite = child.GetComponent<UISprite>();
 			bool button = child.GetComponent<UIEventTrigger>() != null && child.GetComponent<BoxCollider2D>() != null;
 			if (label != null && label.text != string.Empty) {
-				sb.Append("  " + child.name + ": \"" + label.text + "\"\n");
+				sb.Append(indent + child.name + ": \"" + label.text + "\"\n");
 			} else if (button) {
-				sb.Append("  " + child.name + ": button" + (sprite != null && sprite.alpha < 1f ? " (dimmed)" : "") + "\n");
+				sb.Append(indent + child.name + ": button" + (sprite != null && sprite.alpha < 1f ? " (dimmed)" : "") + "\n");
 			} else if (sprite != null && sprite.enabled && sprite.alpha > 0f && sprite.spriteName.StartsWith("button_shadow") == false) {
-				sb.Append("  " + child.name + ": sprite " + sprite.spriteName + "\n");
+				sb.Append(indent + child.name + ": sprite " + sprite.spriteName + "\n");
 			}
-			Describe(child, sb);
+			Describe(child, sb, indent + "  ");
 		}
 	}
 
-	void DescribeBoard(Board board, StringBuilder sb)
+	void DescribeBoard(Board board, StringBuilder sb, string indent)
 	{
 		int width = board.GetBoardWidth();
-		sb.Append("  Board " + board.GetBoardType() + " " + width + "x" + board.GetBoardHeight() + ", " + board.GetcurrentState() + " (tile number @ screen point):\n");
+		sb.Append(indent + "Board " + board.GetBoardType() + " " + width + "x" + board.GetBoardHeight() + ", " + board.GetcurrentState() + " (tile number @ screen point):\n");
 		for (int y = 0; y < board.GetBoardHeight(); y++) {
-			sb.Append("   ");
+			sb.Append(indent + " ");
 			for (int x = 0; x < width; x++) {
 				Tile tile = board.GetTile(y * width + x);
 				Vector3 p = scene.mainCamera.WorldToScreenPoint(tile.transform.position);
