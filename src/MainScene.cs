@@ -104,7 +104,7 @@ public class MainScene {
 		p.levelClearDisappearTime = 0.2f;
 		p.popupEndWaitTime = 0.5f;
 		p.levelSelectFadeInTime = 1.0f;
-		p.hintSelectInterval = 0.5f;
+		p.hintSelectInterval = 1.0f;
 		p.bgmResumeTime = 0.5f;
 		p.bgmMinVolumeWhenEndGame = 0.2f;
 	}
