@@ -208,6 +208,7 @@ public class Game : MonoBehaviour {
 			controlState = ControlState.Rotate;
 			board.EnableEventReceiver(true);
 			Select(true);
+			unselectButton.SetActive(true);
 			ISingleton<SoundManager>.Instance.PlaySound("select");
 			//튜토리얼 5(두칸짜리 선택)
 			if (tutorialCheck == 2)

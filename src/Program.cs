@@ -141,6 +141,13 @@ public class Program {
 			Board board = child.GetComponent<Board>();
 			if (board != null) {
 				DescribeBoard(board, sb, indent);
+				// The shared pieces the game parents onto a board: the pack's title and the unselect button.
+				foreach (Transform part in new Transform[] { scene.gameManager.answerTitle.transform, scene.gameManager.unselectButton.transform }) {
+					if (part.parent == child && part.gameObject.activeSelf) {
+						sb.Append(indent + " " + part.name + (part == scene.gameManager.unselectButton.transform ? ": button" : "") + "\n");
+						Describe(part, sb, indent + "   ");
+					}
+				}
 				continue;
 			}
 			UILabel label = child.GetComponent<UILabel>();
