@@ -156,6 +156,8 @@ public class EndingScene : MonoBehaviour
         this.gameObject.SetActive(false);
         endingBackground.SetActive(false);
         endingPopup.SetActive(false);
+        // The ending leaves the result popup animating; cleared so it closes and lets go of the back key.
+        gamePopup.animating = false;
         gamePopup.OnPopupClose();
         gameManager.ChangeStartScene();
     }
