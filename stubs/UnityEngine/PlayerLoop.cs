@@ -60,9 +60,17 @@ namespace UnityEngine
             }
         }
 
-        // A fresh, empty scene: every object gone (OnDestroy only), time and input cleared.
+        // A fresh, empty scene: every object gone (OnDisable, then OnDestroy, as when a scene
+        // unloads), time and input cleared.
         public static void Reset()
         {
+            foreach (MonoBehaviour behaviour in MonoBehaviour.all.ToArray())
+            {
+                if (!behaviour.destroyed)
+                {
+                    behaviour.Disable();
+                }
+            }
             foreach (MonoBehaviour behaviour in MonoBehaviour.all.ToArray())
             {
                 if (behaviour.awoken && !behaviour.destroyed)
