@@ -823,6 +823,8 @@ public class GameManager : ISingleton<GameManager> {
 			return;
 		}
 
+		// Leaving the puzzle closes its tutorial overlays; the new puzzle's guide opens its own.
+		DisableTutorial ();
 		isPlayingGame = true;
 
 		record.SetRecentGame(gameType, gameTypeIndex, gameNumber);

@@ -80,6 +80,10 @@ public class Program {
 			break;
 		case "number":
 			// The game screen's puzzle number field.
+			if (scene.gameManager.gameScene.activeInHierarchy == false) {
+				Console.WriteLine("No number field on screen");
+				return true;
+			}
 			scene.gameManager.NewGameFromInput(rest);
 			break;
 		case "back":
@@ -159,6 +163,8 @@ public class Program {
 				sb.Append(indent + child.name + ": button" + (sprite != null && sprite.alpha < 1f ? " (dimmed)" : "") + "\n");
 			} else if (sprite != null && sprite.enabled && sprite.alpha > 0f && sprite.spriteName.StartsWith("button_shadow") == false) {
 				sb.Append(indent + child.name + ": sprite " + sprite.spriteName + "\n");
+			} else if (child.GetComponent<UITexture>() != null && child.GetComponent<UITexture>().mainTexture != null) {
+				sb.Append(indent + child.name + ": texture " + child.GetComponent<UITexture>().mainTexture.name + "\n");
 			}
 			Describe(child, sb, indent + "  ");
 		}

@@ -30,12 +30,13 @@ public class RotateTile : MonoBehaviour
 			float angle = currAngle + Time.deltaTime * 100;
 			if (angle > targetAngle) {
 				angle = targetAngle;
-				currAngle = angle;
-				targetAngle = currAngle + 180;
+				targetAngle = angle + 180;
 				rotate = false;
 			}
-			// Rotate adds angle to the current rotation, which already includes all earlier steps.
-			transform.Rotate (0, 0, angle);
+			// Rotate adds to the current rotation, which already includes all earlier steps, so it
+			// takes only this frame's step.
+			transform.Rotate (0, 0, angle - currAngle);
+			currAngle = angle;
 			transform.position -= transform.rotation * pivot.position;
 		}
 	}
