@@ -386,9 +386,6 @@ public class GameManager : ISingleton<GameManager> {
 	/// </summary>
 	public void NewGameFromInput(string gameNumber)
 	{
-		if (gameNumber == null) {
-			return;
-		}
 		string[] numbers = gameNumber.Split('-');
 		if (numbers.Length != 2) {
 			return;

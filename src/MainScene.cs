@@ -244,18 +244,19 @@ public class MainScene {
 		GameObject close = Button("GuideClose", guideObject.transform, 0, -400, guide, "OnClose");
 		guide.close = Tex(close, 160);
 
-		TweenPosition position = guideObject.AddComponent<TweenPosition>();
-		position.from = Vector3.zero;
-		position.to = new Vector3(0, -700, 0);
-		position.duration = 0.3f;
-		position.onFinished.Add(new EventDelegate(guide, "OnTweenFinished"));
-		position.enabled = false;
+		// The scale tween comes first, so it ends before the position tween switches the guide off.
 		TweenScale scale = guideObject.AddComponent<TweenScale>();
 		scale.from = Vector3.one;
 		scale.to = new Vector3(0.1f, 0.1f, 1f);
 		scale.duration = 0.3f;
 		scale.onFinished.Add(new EventDelegate(guide, "OnTweenFinishedScale"));
 		scale.enabled = false;
+		TweenPosition position = guideObject.AddComponent<TweenPosition>();
+		position.from = Vector3.zero;
+		position.to = new Vector3(0, -700, 0);
+		position.duration = 0.3f;
+		position.onFinished.Add(new EventDelegate(guide, "OnTweenFinished"));
+		position.enabled = false;
 		gameManager.guide = guideObject;
 	}
 
