@@ -21,6 +21,7 @@ public class Program {
 	{
 		Program program = new Program();
 		program.Start();
+		Console.Write(program.Render());
 		Console.WriteLine("Ready. Actions: press X Y, move X Y, release, click NAME, number TEXT, back, wait S, screen, quit");
 		program.Play(Console.In);
 	}
