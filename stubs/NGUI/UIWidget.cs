@@ -7,17 +7,11 @@ using UnityEngine;
 /// </summary>
 public class UIWidget : UIRect
 {
+    // The place in the 3 x 3 grid, row by row from the top left, that PivotOffset reads.
     public enum Pivot
     {
-        TopLeft,
-        Top,
-        TopRight,
-        Left,
-        Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight,
+        TopLeft = 0,
+        Center = 4,
     }
 
     [SerializeField] protected Color mColor = Color.white;

@@ -15,26 +15,17 @@ namespace UnityEngine
         }
     }
 
-    // Tangents are not modelled: keys are joined by straight lines, except EaseInOut's two keys,
-    // joined by the smooth S that Unity's flat tangents give. Before the first key and after the
-    // last the curve holds their values.
+    // Tangents are not modelled: keys are joined by straight lines. Before the first key and after
+    // the last the curve holds their values.
     [Serializable]
     public class AnimationCurve
     {
         readonly Keyframe[] keys;
-        bool smooth;
 
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = (Keyframe[])keys.Clone();
             Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            AnimationCurve curve = new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-            curve.smooth = true;
-            return curve;
         }
 
         public float Evaluate(float time)
@@ -54,10 +45,6 @@ namespace UnityEngine
                 {
                     Keyframe previous = keys[i - 1];
                     float f = (time - previous.time) / (next.time - previous.time);
-                    if (smooth)
-                    {
-                        f = f * f * (3f - 2f * f);
-                    }
                     return previous.value + (next.value - previous.value) * f;
                 }
             }

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     // Playing a clip prints `Sound: <clip name>`. A clip has no length here: it plays until
-    // stopped or paused. Nothing plays by itself: playOnAwake is only kept.
+    // paused. Nothing plays by itself: playOnAwake is only kept.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -30,11 +30,6 @@ namespace UnityEngine
         }
 
         public void Pause()
-        {
-            playing = false;
-        }
-
-        public void Stop()
         {
             playing = false;
         }

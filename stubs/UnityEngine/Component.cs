@@ -39,11 +39,6 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
         public void SendMessage(string methodName)
         {
             m_GameObject.SendMessage(methodName);

@@ -41,16 +41,6 @@ namespace UnityEngine
             m_Name = value;
         }
 
-        public int GetInstanceID()
-        {
-            return id;
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         public override bool Equals(object other)
         {
             return other is Object o ? this == o : other == null && destroyed;

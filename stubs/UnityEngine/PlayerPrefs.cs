@@ -26,12 +26,6 @@ namespace UnityEngine
             Write();
         }
 
-        public static void DeleteAll()
-        {
-            Values().Clear();
-            Write();
-        }
-
         static string FilePath()
         {
             string path = Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");

@@ -40,11 +40,6 @@ namespace UnityEngine
                 (float)(cy * cx * cz + sy * sx * sz));
         }
 
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
-        }
-
         // Each angle in [0, 360).
         public Vector3 eulerAngles
         {
@@ -97,38 +92,6 @@ namespace UnityEngine
                 return identity;
             }
             return new Quaternion(-q.x / lengthSquared, -q.y / lengthSquared, -q.z / lengthSquared, q.w / lengthSquared);
-        }
-
-        // Spherical interpolation along the shorter arc; t is clamped to 0..1.
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            double dot = (double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w;
-            if (dot < 0.0)
-            {
-                dot = -dot;
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            double wa;
-            double wb;
-            if (dot > 0.9999)
-            {
-                wa = 1.0 - t;
-                wb = t;
-            }
-            else
-            {
-                double theta = Math.Acos(dot);
-                double sin = Math.Sin(theta);
-                wa = Math.Sin((1.0 - t) * theta) / sin;
-                wb = Math.Sin(t * theta) / sin;
-            }
-            double qx = wa * a.x + wb * b.x;
-            double qy = wa * a.y + wb * b.y;
-            double qz = wa * a.z + wb * b.z;
-            double qw = wa * a.w + wb * b.w;
-            double length = Math.Sqrt(qx * qx + qy * qy + qz * qz + qw * qw);
-            return new Quaternion((float)(qx / length), (float)(qy / length), (float)(qz / length), (float)(qw / length));
         }
 
         // b applied first, then a.

@@ -7,10 +7,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        string userName { get; }
-
-        bool authenticated { get; }
-
         void Authenticate(Action<bool> callback);
     }
 }

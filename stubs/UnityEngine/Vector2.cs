@@ -32,29 +32,9 @@ namespace UnityEngine
             return (float)(Math.Acos(cos) * (180.0 / Math.PI));
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
-        public static Vector2 operator *(Vector2 v, float f)
-        {
-            return new Vector2(v.x * f, v.y * f);
-        }
-
-        public static Vector2 operator *(float f, Vector2 v)
-        {
-            return new Vector2(v.x * f, v.y * f);
-        }
-
-        public static Vector2 operator /(Vector2 v, float f)
-        {
-            return new Vector2(v.x / f, v.y / f);
         }
 
         // Equal when the difference is below Unity's tolerance (squared length under 1e-10).
@@ -83,11 +63,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);
-        }
-
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
         }
     }
 }

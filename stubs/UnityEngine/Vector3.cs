@@ -119,11 +119,6 @@ namespace UnityEngine
             return new Vector3(v.x * f, v.y * f, v.z * f);
         }
 
-        public static Vector3 operator *(float f, Vector3 v)
-        {
-            return new Vector3(v.x * f, v.y * f, v.z * f);
-        }
-
         public static Vector3 operator /(Vector3 v, float f)
         {
             return new Vector3(v.x / f, v.y / f, v.z / f);
