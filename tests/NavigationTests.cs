@@ -26,11 +26,11 @@ public class NavigationTests
 			for (int p = 0; p < packsPerType[t]; p++) {
 				for (int q = 0; q < 5; q++) {
 					if (t + "-" + p + "-" + q != skip) {
-						lines.Add("TikadakPuzzleClear" + t + "-" + p + "-" + q + "=1");
+						lines.Add(Record.playerPrefsPrefix + t + "-" + p + "-" + q + "=1");
 					}
 				}
-				lines.Add("TikadakShown" + t + "-" + p + "=1");
-				lines.Add("TikadakUnlock" + t + "-" + p + "=1");
+				lines.Add(Record.playerPrefsShown + t + "-" + p + "=1");
+				lines.Add(Record.playerPrefsUnlock + t + "-" + p + "=1");
 			}
 		}
 		return lines;
@@ -66,8 +66,8 @@ public class NavigationTests
 	public void PackListOpensAtTheRecentPackAndStartsOnlyOpenPacks()
 	{
 		List<string> prefs = Cleared(new int[] { 0, 1 }, "");
-		prefs.AddRange(new string[] { "TikadakUnlock1-1=1", "TikadakUnlock1-2=1", "TikadakUnlock1-3=1", "TikadakShown1-3=1",
-			"TikadakPuzzleClear1-3-0=1", "TikadakPuzzleClear1-3-1=1", "TikadakRecentGameType=1", "TikadakRecentGameTypeIndex=3" });
+		prefs.AddRange(new string[] { Record.playerPrefsUnlock + "1-1=1", Record.playerPrefsUnlock + "1-2=1", Record.playerPrefsUnlock + "1-3=1", Record.playerPrefsShown + "1-3=1",
+			Record.playerPrefsPrefix + "1-3-0=1", Record.playerPrefsPrefix + "1-3-1=1", Record.playerPrefsRecentPrefix + "GameType=1", Record.playerPrefsRecentPrefix + "GameTypeIndex=3" });
 		using (Session s = WithPrefs(prefs)) {
 			string screen = Shows(s, "click Levels", "click Type3x3");
 			Assert.Contains("Star4: sprite star_on\n      Crown: sprite crown\n    Pack 2", screen);
@@ -106,7 +106,7 @@ public class NavigationTests
 	public void ClearingTheLastPuzzleOfATypeFadesInTheDifficultySelectWithTheNextTypeNew()
 	{
 		List<string> prefs = Cleared(new int[] { 3 }, "0-2-4");
-		prefs.AddRange(new string[] { "TikadakRecentGameTypeIndex=2", "TikadakRecentPuzzleIndex=4" });
+		prefs.AddRange(new string[] { Record.playerPrefsRecentPrefix + "GameTypeIndex=2", Record.playerPrefsRecentPrefix + "PuzzleIndex=4" });
 		using (Session s = WithPrefs(prefs)) {
 			// 2x2 pack 3 puzzle 5: tile 4 a half turn, tile 3 a clockwise quarter, tiles 3-4 a half turn.
 			s.Do("click Play", "wait 3", "press 540 421", "release");
@@ -195,7 +195,7 @@ public class NavigationTests
 				r.Clear(GameType._5x5, 0, q);
 			}
 			Assert.True(r.IsUnock(GameType._5x5, 0));
-			Assert.DoesNotContain("TikadakUnlock6", File.ReadAllText(s.prefsPath));
+			Assert.DoesNotContain(Record.playerPrefsUnlock + "6", File.ReadAllText(s.prefsPath));
 		}
 	}
 

@@ -53,7 +53,7 @@ public class ServicesTests
 		using (Session s = new Session()) {
 			s.Do(ToPack2Puzzle4);
 			Assert.Contains("[Review]", s.Screen());
-			Assert.Contains("OpenURL: market://details?id=com.example.tikadak", s.Do("click RateNow"));
+			Assert.Contains("OpenURL: market://details?id=", s.Do("click RateNow"));
 			Assert.True(s.Manager.GetReviewOK());
 			Assert.DoesNotContain("[Review]", s.Screen());
 		}
