@@ -266,6 +266,12 @@ public class GamePopup : Popup
     /// </summary>
     private void OnDisable()
     {
+        // A popup that is no longer shown, however it was hidden, no longer takes the back key.
+        if (Page.popup == this)
+        {
+            Page.UpdatePopup();
+        }
+
         foreach (GameObject go in resultState)
         {
             go.SetActive(false);

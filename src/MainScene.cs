@@ -381,13 +381,16 @@ public class MainScene {
 
 	GameObject ResultState(string name, Transform parent, string word, bool failed, GamePopup popup, GameObject jump)
 	{
+		// The state is the result panel and the first piece of its own chain: each time it shows,
+		// it fades in and then switches its inner band on (the band switches itself off with it).
 		GameObject state = Inactive(name, parent);
 		state.transform.localPosition = new Vector3(0, 120, 0);
+		Sprite(state, "result_panel", 560, 160, 111);
+		GamePopupBackground panelBackground = state.AddComponent<GamePopupBackground>();
+		Tween<TweenAlpha>(state, panelBackground, "TweenEnd").from = 0;
 
-		GameObject panel = Child(name + "Panel", state.transform);
-		Sprite(panel, "result_panel", 560, 160, 111);
-
-		GameObject inner = Child(name + "Inner", state.transform);
+		GameObject inner = Inactive(name + "Inner", state.transform);
+		panelBackground.nextBackground = inner;
 		Sprite(inner, "result_inner", 520, 120, 112);
 		GamePopupBackground innerBackground = inner.AddComponent<GamePopupBackground>();
 		innerBackground.backgroundType = GamePopupBackgroundType.Great;
@@ -398,7 +401,7 @@ public class MainScene {
 
 		ResultText text = state.AddComponent<ResultText>();
 		text.failed = failed;
-		text.tweenPanelSize = panel.AddComponent<TweenPanelSize>();
+		text.tweenPanelSize = state.AddComponent<TweenPanelSize>();
 		text.innerBackground = innerBackground;
 		text.chars = new GameObject[word.Length];
 		for (int i = 0; i < word.Length; i++) {

@@ -17,7 +17,7 @@ public class NavigationTests
 	}
 
 	/// <summary>
-	/// Every puzzle of the packs cleared, shown and unlocked, but for the puzzle "type-pack-puzzle" in skip.
+	/// Every puzzle of the packs cleared, shown and unlocked, but for the puzzles "type-pack-puzzle" in skip.
 	/// </summary>
 	static List<string> Cleared(int[] packsPerType, string skip)
 	{
@@ -25,7 +25,7 @@ public class NavigationTests
 		for (int t = 0; t < packsPerType.Length; t++) {
 			for (int p = 0; p < packsPerType[t]; p++) {
 				for (int q = 0; q < 5; q++) {
-					if (t + "-" + p + "-" + q != skip) {
+					if (skip.Contains(t + "-" + p + "-" + q) == false) {
 						lines.Add(Record.playerPrefsPrefix + t + "-" + p + "-" + q + "=1");
 					}
 				}
@@ -105,17 +105,24 @@ public class NavigationTests
 	[Fact]
 	public void ClearingTheLastPuzzleOfATypeFadesInTheDifficultySelectWithTheNextTypeNew()
 	{
-		List<string> prefs = Cleared(new int[] { 3 }, "0-2-4");
-		prefs.AddRange(new string[] { Record.playerPrefsRecentPrefix + "GameTypeIndex=2", Record.playerPrefsRecentPrefix + "PuzzleIndex=4" });
+		List<string> prefs = Cleared(new int[] { 3 }, "0-1-0 0-2-4");
+		prefs.AddRange(new string[] { Record.playerPrefsRecentPrefix + "GameTypeIndex=1" });
 		using (Session s = WithPrefs(prefs)) {
+			// 2x2 pack 2 puzzle 1, cleared by its hint, completes the pack first: GREAT with its band.
+			s.Do("click Play", "wait 3", "click GuideClose", "wait 1", "click Hint", "wait 1", "click UseHint", "click Yes", "wait 5");
+			Assert.Contains("ResultGreatInner: sprite result_inner", s.Screen());
+			s.Do("wait 1", "click PopupClose", "number 3 - 5", "wait 3");
+
 			// 2x2 pack 3 puzzle 5: tile 4 a half turn, tile 3 a clockwise quarter, tiles 3-4 a half turn.
-			s.Do("click Play", "wait 3", "press 540 421", "release");
+			s.Do("press 540 421", "release");
 			s.Do("press 660 421", "move 660 451", "move 540 541", "move 420 431", "release", "wait 1", "press 540 421", "release");
 			s.Do("press 180 421", "release", "press 300 421", "move 300 391", "move 150 301", "release", "wait 1", "press 180 421", "release");
 			s.Do("press 180 421", "move 540 421", "release", "press 480 421", "move 480 451", "move 360 541", "move 240 431", "release");
-			Assert.Contains("ResultGreatChar4: sprite result_t", Shows(s, "wait 1"));
+			string screen = Shows(s, "wait 1");
+			Assert.Contains("ResultGreatChar4: sprite result_t", screen);
+			Assert.Contains("ResultGreatInner: sprite result_inner", screen);
 
-			string screen = Shows(s, "wait 2.2");
+			screen = Shows(s, "wait 2.2");
 			Assert.Contains("[GamePopup]", screen);
 			Assert.DoesNotContain("ResultGreat", screen);
 			Assert.Contains("[GameTypeSelect]", screen);

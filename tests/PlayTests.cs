@@ -28,6 +28,14 @@ public class PlayTests
 		s.Do("press 360 600", "release", "wait 1");
 	}
 
+	// The first back after the popup's way on goes back a screen; Play comes back to the board.
+	static void BackAndPlay(Session s)
+	{
+		s.Do("back");
+		Assert.StartsWith("[StartScene]", s.Screen());
+		s.Do("click Play", "wait 1");
+	}
+
 	static void ClearFirstPuzzle(Session s)
 	{
 		Pick(s, 180, 781, 180, 781);
@@ -107,7 +115,8 @@ public class PlayTests
 			}
 			Assert.Contains("result_f", s.Screen());
 			Assert.Contains("no_0", s.Screen());
-			s.Do("click Retry", "wait 2", "click GuideClose", "wait 1");
+			s.Do("click Retry", "wait 2");
+			BackAndPlay(s);
 			Assert.Equal("1,0,1,0", s.Tiles());
 
 			// A quarter turn of one tile, then a half turn of the square: the pack's last star.
@@ -146,6 +155,7 @@ public class PlayTests
 			ClearFirstPuzzle(s);
 			s.Do("click PopupNext", "wait 3");
 			Assert.Contains("PackNumber: \"1 - 2\"", s.Screen());
+			BackAndPlay(s);
 
 			// Once the pack's last puzzle has been shown, Next opens the puzzle picker.
 			s.Do("number 1 - 5", "wait 3", "number 1 - 1", "wait 3", "click GuideClose", "wait 1");
@@ -154,6 +164,7 @@ public class PlayTests
 			Assert.Contains("Puzzle3: button", s.Screen());
 			s.Do("click Puzzle3", "wait 3");
 			Assert.Contains("PackNumber: \"1 - 3\"", s.Screen());
+			BackAndPlay(s);
 
 			// The pack's last clear: crown, and Next pack opens the next pack.
 			Record record = new Record();
@@ -169,6 +180,8 @@ public class PlayTests
 			Assert.Contains("NextPack: button\n", screen);
 			s.Do("click NextPack", "wait 1.5");
 			Assert.Contains("PackNumber: \"2 - 1\"", s.Screen());
+			s.Do("press 360 600", "release", "wait 3", "click GuideClose", "wait 1");
+			BackAndPlay(s);
 		}
 	}
 
