@@ -78,7 +78,7 @@ public class ButtonEffect2 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the depth is restored here; colours dimmed by a drag-over stay dimmed.
+	/// Only the depth is restored here; colours dimmed by a drag-over come back on release.
 	/// </summary>
 	void OnButtonDragOut()
 	{
@@ -93,6 +93,13 @@ public class ButtonEffect2 : MonoBehaviour
 	{
 		if(shadow)
 		shadow.depth = oldDepth;
+
+		widget.color = oldColor;
+
+		if(widgetParent != null)
+		{
+			widgetParent.color = oldColorParent;
+		}
 		
 		press = false;
 	}

@@ -381,8 +381,8 @@ public class GameManager : ISingleton<GameManager> {
 
 	/// <summary>
 	/// Takes a puzzle's number as PackNumber shows it, "pack - puzzle" counted from one, such as
-	/// "2 - 3", and starts that puzzle of the current type. Any other text, or a pack or puzzle that
-	/// does not exist, does nothing, as does a board that is moving or turning.
+	/// "2 - 3", and starts that puzzle of the current type. Any other text, a pack or puzzle that
+	/// does not exist or a locked pack does nothing, as does a board that is moving or turning.
 	/// </summary>
 	public void NewGameFromInput(string gameNumber)
 	{
@@ -398,7 +398,7 @@ public class GameManager : ISingleton<GameManager> {
 		}
 
 		GameType gameType = GetCurrentGameType();
-		if (pack < 1 || pack > GetMaxPackCountFromGameType(gameType) || puzzle < 1 || puzzle > 5) {
+		if (pack < 1 || pack > GetMaxPackCountFromGameType(gameType) || puzzle < 1 || puzzle > 5 || IsUnlock(gameType, pack - 1) == false) {
 			return;
 		}
 

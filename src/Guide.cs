@@ -130,6 +130,8 @@ public class Guide : MonoBehaviour
 
     private void OnDisable()
     {
+        // Off once its screen is left, so the next puzzle's guide opens with its own pictures.
+        gameObject.SetActive(false);
     }
 
     /// <summary>

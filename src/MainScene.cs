@@ -192,21 +192,22 @@ public class MainScene {
 		Button("List", t, -180, 580, gm, "ChangePackListSceneForGameScene");
 		gm.difficulty = Label(Child("Difficulty", t, 120, 580), "", 10).gameObject.AddComponent<Difficulty>();
 
-		GameObject packNumber = Child("PackNumber", t, -40, 430);
+		GameObject packNumber = Child("PackNumber", t, -40, 490);
 		Label(packNumber, "", 10);
 		gm.packNumber = packNumber.AddComponent<PackNumber>();
 		gm.packNumber.star = Sprite(Child("PackStar", packNumber.transform, 90, 0), "star", 40, 40, 10);
 
-		GameObject leftCount = Child("LeftCount", t, 250, 430);
+		GameObject leftCount = Child("LeftCount", t, 250, 490);
 		Sprite(leftCount, "no_3", 80, 80, 10);
 		gm.leftCount = leftCount.AddComponent<LeftCount>();
 
-		gm.prevGameButton = Button("Prev", t, -270, -520, gm, "PrevGame").GetComponent<UISprite>();
-		Button("Reset", t, -90, -520, gm, "ResetGame");
-		Button("Hint", t, 90, -520, gm, "ShowHintPopup");
-		gm.nextGameButton = Button("Next", t, 270, -520, gm, "NextGame").GetComponent<UISprite>();
+		gm.prevGameButton = DimmedButton("Prev", t, -270, -575, gm, "PrevGame", 10);
+		Button("Reset", t, -90, -575, gm, "ResetGame");
+		Button("Hint", t, 90, -575, gm, "ShowHintPopup");
+		gm.nextGameButton = DimmedButton("Next", t, 270, -575, gm, "NextGame", 10);
 
-		GameObject boardParent = Child("BoardParent", t);
+		// Boards hang down from 320 above this point: the tallest (3x4, 960) ends above the buttons.
+		GameObject boardParent = Child("BoardParent", t, 0, 130);
 		gm.boardParent = boardParent.transform;
 
 		GameObject answerTitle = Inactive("AnswerTitle", boardParent.transform);
@@ -235,13 +236,14 @@ public class MainScene {
 	{
 		GameObject guideObject = Inactive("Guide", parent);
 		Sprite(guideObject, "guide_background", 640, 900, 150);
+		Blocker("GuideBlocker", guideObject.transform, 149).SetActive(true);
 		Guide guide = guideObject.AddComponent<Guide>();
 		guide.g1 = Child("GuideLayout1", guideObject.transform);
 		guide.g2 = Child("GuideLayout2", guideObject.transform);
 		guide.uiTex0 = Tex(Child("GuidePicture0", guideObject.transform, 0, 150), 151);
 		guide.uiTex1 = Tex(Child("GuidePicture1", guideObject.transform, 0, -150), 151);
 		guide.arrow = Tex(Child("GuideArrow", guideObject.transform), 152);
-		GameObject close = Button("GuideClose", guideObject.transform, 0, -400, guide, "OnClose");
+		GameObject close = Button("GuideClose", guideObject.transform, 0, -400, guide, "OnClose", null, 160);
 		guide.close = Tex(close, 160);
 
 		// The scale tween comes first, so it ends before the position tween switches the guide off.
@@ -347,10 +349,10 @@ public class MainScene {
 			ResultState("ResultFail", t, "FAIL", true, popup, null),
 		};
 
-		popup.nextSprite = Button("NextPack", t, 200, -220, popup, "OnNextPack").GetComponent<UISprite>();
-		Button("PopupNext", t, 0, -220, popup, "OnNext");
-		Button("Retry", t, -200, -220, popup, "OnReset");
-		popup.closeButton = Button("PopupClose", t, 260, 300, popup, "OnPopupClose");
+		popup.nextSprite = DimmedButton("NextPack", t, 200, -220, popup, "OnNextPack", 115);
+		Button("PopupNext", t, 0, -220, popup, "OnNext", null, 115);
+		Button("Retry", t, -200, -220, popup, "OnReset", null, 115);
+		popup.closeButton = Button("PopupClose", t, 260, 300, popup, "OnPopupClose", null, 115);
 
 		popup.bottomBackground = Inactive("BottomBackground", t);
 		popup.bottomBackground.transform.localPosition = new Vector3(0, -380, 0);
@@ -361,7 +363,7 @@ public class MainScene {
 
 		popup.selectPuzzle = Inactive("SelectPuzzle", t);
 		for (int i = 1; i <= 5; i++) {
-			Button("Puzzle" + i, popup.selectPuzzle.transform, -240 + (i - 1) * 120, -380, popup, "OnPuzzleClick" + i);
+			Button("Puzzle" + i, popup.selectPuzzle.transform, -240 + (i - 1) * 120, -380, popup, "OnPuzzleClick" + i, null, 115);
 		}
 	}
 
@@ -444,14 +446,14 @@ public class MainScene {
 		GameObject board = Child("HintBoard", t, 0, 300);
 		board.transform.localScale = new Vector3(0.675f, 0.675f, 1f);
 		hint.boardTransform = board.transform;
-		hint.hintButton = Button("UseHint", t, -120, -240, hint, "ShowMessageBox").transform;
-		hint.getFreeHints = Button("FreeHint", t, 150, -240, hint, "ShowAds");
+		hint.hintButton = Button("UseHint", t, -120, -240, hint, "ShowMessageBox", null, 110).transform;
+		hint.getFreeHints = Button("FreeHint", t, 150, -240, hint, "ShowAds", null, 110);
 		hint.hintCount = Label(Child("HintCount", t, 60, -120), "", 110);
 		hint.colon = Child("HintColon", t, 20, -120);
 		Sprite(hint.colon, "hint_colon", 10, 30, 110);
 		hint.light = Child("HintLight", t, -40, -120).transform;
 		Sprite(hint.light.gameObject, "hint_light", 60, 60, 110);
-		Button("HintClose", t, 260, 280, hint, "ClosePopup");
+		Button("HintClose", t, 260, 280, hint, "ClosePopup", null, 110);
 
 		GameObject box = Inactive("MessageBox", t);
 		Sprite(box, "message_box", 520, 300, 140);
@@ -472,8 +474,8 @@ public class MainScene {
 		Review r = review.AddComponent<Review>();
 		Blocker("ReviewBlocker", review.transform, 100).SetActive(true);
 		Label(Child("ReviewText", review.transform, 0, 100), "Enjoying the game? Rate it!", 110);
-		Button("RateNow", review.transform, -140, -80, r, "ReviewNow");
-		Button("Later", review.transform, 140, -80, r, "Later");
+		Button("RateNow", review.transform, -140, -80, r, "ReviewNow", null, 110);
+		Button("Later", review.transform, 140, -80, r, "Later", null, 110);
 		gameManager.review = review;
 	}
 
@@ -555,7 +557,7 @@ public class MainScene {
 		PackList page = list.AddComponent<PackList>();
 		gameManager.packListUI = page;
 		Label(Child("PackListTitle", t, 0, 520), "PACKS", 10);
-		Button("PackListBack", t, -300, 580, page, "PrevPage");
+		Button("PackListBack", t, -300, 580, page, "PrevPage", null, 20);
 
 		page.itemParent = Child("PackItems", t, -240, 300).transform;
 		page.columns = 3;
@@ -676,15 +678,16 @@ public class MainScene {
 	}
 
 	/// <summary>
-	/// A button: sprite, collider, click event and the press effect that hides its shadow.
+	/// A button: sprite, collider, click event and the press effect that hides its shadow. A button
+	/// on a popup or the guide is drawn, and hit, above the blocker beneath it.
 	/// </summary>
-	static GameObject Button(string name, Transform parent, float x, float y, MonoBehaviour target, string method, object arg = null)
+	static GameObject Button(string name, Transform parent, float x, float y, MonoBehaviour target, string method, object arg = null, int depth = 10)
 	{
 		GameObject go = Inactive(name, parent);
 		go.transform.localPosition = new Vector3(x, y, 0);
 		GameObject shadow = Child(name + "Shadow", go.transform, 0, -6);
-		Sprite(shadow, "button_shadow", 110, 110, 9);
-		Sprite(go, "btn_" + name.ToLower(), 110, 110, 10);
+		Sprite(shadow, "button_shadow", 110, 110, depth - 1);
+		Sprite(go, "btn_" + name.ToLower(), 110, 110, depth);
 		NGUITools.AddWidgetCollider(go);
 		UIEventTrigger trigger = go.AddComponent<UIEventTrigger>();
 		if (target != null) {
@@ -694,6 +697,17 @@ public class MainScene {
 		effect.shadow = shadow;
 		go.SetActive(true);
 		return go;
+	}
+
+	/// <summary>
+	/// A button on a plate whose alpha carries the dim the game sets, so that the button's press
+	/// effect, which puts back the button's own colour, leaves the dim alone. Returns the plate.
+	/// </summary>
+	static UISprite DimmedButton(string name, Transform parent, float x, float y, MonoBehaviour target, string method, int depth)
+	{
+		UISprite plate = Sprite(Child(name + "Plate", parent, x, y), "button_plate", 110, 110, depth - 2);
+		Button(name, plate.transform, 0, 0, target, method, null, depth);
+		return plate;
 	}
 
 	/// <summary>

@@ -161,7 +161,7 @@ public class Program {
 			if (label != null && label.text != string.Empty) {
 				sb.Append(indent + child.name + ": \"" + label.text + "\"\n");
 			} else if (button) {
-				sb.Append(indent + child.name + ": button" + (sprite != null && sprite.alpha < 1f ? " (dimmed)" : "") + "\n");
+				sb.Append(indent + child.name + ": button" + (sprite != null && FinalAlpha(child) < 1f ? " (dimmed)" : "") + "\n");
 			} else if (sprite != null && sprite.enabled && sprite.alpha > 0f && sprite.spriteName.StartsWith("button_shadow") == false) {
 				sb.Append(indent + child.name + ": sprite " + sprite.spriteName + "\n");
 			} else if (child.GetComponent<UITexture>() != null && child.GetComponent<UITexture>().mainTexture != null) {
@@ -169,6 +169,19 @@ public class Program {
 			}
 			Describe(child, sb, indent + "  ");
 		}
+	}
+
+	/// <summary>
+	/// A widget's alpha times its parents', as the renderer draws it.
+	/// </summary>
+	static float FinalAlpha(Transform t)
+	{
+		float alpha = 1f;
+		for (; t != null; t = t.parent) {
+			UIWidget widget = t.GetComponent<UIWidget>();
+			alpha *= widget != null ? widget.alpha : 1f;
+		}
+		return alpha;
 	}
 
 	void DescribeBoard(Board board, StringBuilder sb, string indent)

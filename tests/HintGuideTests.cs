@@ -52,8 +52,8 @@ public class HintGuideTests
 			Assert.Equal(GameState.Normal, s.Manager.game.GetCurrentGameState());
 			Assert.Equal(ControlState.Select, s.Manager.game.GetCurrentState());
 
-			s.Do("press 180 421", "release");
-			s.Turn(180, 421);
+			s.Do("press 180 551", "release");
+			s.Turn(180, 551);
 			s.Do("wait 2");
 			Assert.Equal("0,0,0,1", s.Tiles());
 			Assert.Contains("[GamePopup]", s.Screen());
@@ -68,6 +68,9 @@ public class HintGuideTests
 			string guide = s.Screen();
 			Assert.Contains("GuidePicture0: texture g1_1", guide);
 			Assert.Contains("GuidePicture1: texture g1_0", guide);
+			// While it is up it covers the screen: a tap on Next beneath it does nothing.
+			s.Do("click Next", "wait 3");
+			Assert.Contains("PackNumber: \"1 - 1\"", s.Screen());
 
 			// Close plays the tweens, then the lesson's overlay opens.
 			GameObject g = s.Manager.guide;
@@ -90,7 +93,7 @@ public class HintGuideTests
 			Assert.Equal(2, shown.Count);
 
 			// A one-tile selection opens overlay 1, which swings its picture.
-			s.Do("press 180 781", "release");
+			s.Do("press 180 911", "release");
 			string screen = s.Screen();
 			Assert.DoesNotContain("TutorialText0", screen);
 			Assert.Contains("TutorialText1", screen);
@@ -100,7 +103,7 @@ public class HintGuideTests
 			Assert.NotEqual(at, picture1.localPosition);
 
 			// The clear closes overlay 1.
-			s.Turn(180, 781);
+			s.Turn(180, 911);
 			s.Do("wait 2");
 			Assert.Contains("[GamePopup]", s.Screen());
 			Assert.False(s.Manager.tutorialType[1].activeSelf);
@@ -126,6 +129,18 @@ public class HintGuideTests
 				Assert.Equal(cases[i, 3] == 1, g.activeSelf);
 				g.SetActive(false);
 			}
+		}
+	}
+
+	[Fact]
+	public void AGuideLeftUpGoesOffWithItsScreenAndTheNextOpensItsOwn()
+	{
+		using (Session s = new Session()) {
+			s.Do("click Play", "wait 1", "press 360 600", "release", "wait 3", "back");
+			s.Do("click Levels", "click Type3x3", "click Pack 1", "wait 1", "press 360 600", "release", "wait 3");
+			Assert.Contains("GuidePicture0: texture g4_1", s.Screen());
+			s.Do("click GuideClose", "wait 1");
+			Assert.DoesNotContain("TutorialText0", s.Screen());
 		}
 	}
 

@@ -11,6 +11,7 @@ public class InputTests
 			s.PlayFirstPuzzle();
 			Assert.Contains("TutorialText0", s.Screen());
 
+			new Record().Unlock(GameType._2x2, 1);
 			s.Do("number 2 - 3", "wait 2", "press 360 600", "release", "wait 3");
 
 			string screen = s.Screen();
@@ -26,8 +27,8 @@ public class InputTests
 		using (Session s = new Session()) {
 			s.PlayFirstPuzzle();
 			Board board = s.Board;
-			// 2x2 has three packs (3x3 has five); a pack has five puzzles.
-			foreach (string text in new string[] { "", "abc", "1", "1 - x", "1 - 2 - 3", "-1 - 2", "0 - 1", "1 - 0", "1 - 6", "4 - 1" }) {
+			// 2x2 has three packs (3x3 has five), pack 2 still locked; a pack has five puzzles.
+			foreach (string text in new string[] { "", "abc", "1", "1 - x", "1 - 2 - 3", "-1 - 2", "0 - 1", "1 - 0", "1 - 6", "4 - 1", "2 - 1" }) {
 				s.Manager.NewGameFromInput(text);
 			}
 			s.Do("wait 2");
@@ -72,6 +73,7 @@ public class InputTests
 			Assert.Equal(0.8f, play.color.r, 3);
 			s.Do("move 360 1200", "release");
 			Assert.Equal(9, playShadow.depth);
+			Assert.Equal(1f, play.color.r, 3);
 			Assert.Contains("[StartScene]", s.Screen());
 		}
 	}

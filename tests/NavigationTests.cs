@@ -114,10 +114,10 @@ public class NavigationTests
 			s.Do("wait 1", "click PopupClose", "number 3 - 5", "wait 3");
 
 			// 2x2 pack 3 puzzle 5: tile 4 a half turn, tile 3 a clockwise quarter, tiles 3-4 a half turn.
-			s.Do("press 540 421", "release");
-			s.Do("press 660 421", "move 660 451", "move 540 541", "move 420 431", "release", "wait 1", "press 540 421", "release");
-			s.Do("press 180 421", "release", "press 300 421", "move 300 391", "move 150 301", "release", "wait 1", "press 180 421", "release");
-			s.Do("press 180 421", "move 540 421", "release", "press 480 421", "move 480 451", "move 360 541", "move 240 431", "release");
+			s.Do("press 540 551", "release");
+			s.Do("press 660 551", "move 660 581", "move 540 671", "move 420 561", "release", "wait 1", "press 540 551", "release");
+			s.Do("press 180 551", "release", "press 300 551", "move 300 521", "move 150 431", "release", "wait 1", "press 180 551", "release");
+			s.Do("press 180 551", "move 540 551", "release", "press 480 551", "move 480 581", "move 360 671", "move 240 561", "release");
 			string screen = Shows(s, "wait 1");
 			Assert.Contains("ResultGreatChar4: sprite result_t", screen);
 			Assert.Contains("ResultGreatInner: sprite result_inner", screen);

@@ -6,7 +6,7 @@ using Xunit;
 // Jobs 2, 5, 6 and 7 (play on, solving, the result popup, the game screen), then their rules.
 public class PlayTests
 {
-	// Tile centres on a 2x2 board: x 180 | 540, y 781 (top) | 421 (bottom).
+	// Tile centres on a 2x2 board: x 180 | 540, y 911 (top) | 551 (bottom).
 
 	// Selects the rectangle from one tile to another: press, drag, release.
 	static void Pick(Session s, int x1, int y1, int x2, int y2)
@@ -38,14 +38,15 @@ public class PlayTests
 
 	static void ClearFirstPuzzle(Session s)
 	{
-		Pick(s, 180, 781, 180, 781);
-		Drag(s, 180, 781, 90);
+		Pick(s, 180, 911, 180, 911);
+		Drag(s, 180, 911, 90);
 		s.Do("wait 1");
 	}
 
-	// From the first puzzle to 2x2 pack 2's first, past its answer board.
+	// From the first puzzle to 2x2 pack 2's first (opened through Record), past its answer board.
 	static void GoToPack2(Session s)
 	{
+		new Record().Unlock(GameType._2x2, 1);
 		s.Do("number 2 - 1", "wait 1.5", "press 360 600", "release", "wait 3", "click GuideClose", "wait 1");
 	}
 
@@ -62,8 +63,8 @@ public class PlayTests
 			Assert.Contains("Board Game 2x2, Game", s.Screen());
 
 			s.Do("click Next", "wait 3", "click GuideClose", "wait 1");
-			Pick(s, 180, 781, 180, 781);
-			Drag(s, 180, 781, 90);
+			Pick(s, 180, 911, 180, 911);
+			Drag(s, 180, 911, 90);
 			Tap(s);
 			s.Do("click Home");
 			Assert.Contains("[StartScene]", s.Screen());
@@ -93,13 +94,13 @@ public class PlayTests
 				record.Clear(GameType._2x2, 0, i);
 			}
 			s.Do("number 1 - 3", "wait 3", "click GuideClose", "wait 1");
-			Pick(s, 180, 421, 540, 421);
+			Pick(s, 180, 551, 540, 551);
 			Assert.Contains("Unselect: button", s.Screen());
 			s.Do("click Unselect", "wait 1");
 			Assert.DoesNotContain("Unselect: button", s.Screen());
 			Assert.Contains("no_3", s.Screen());
-			Pick(s, 180, 421, 540, 421);
-			Drag(s, 360, 421, 60);
+			Pick(s, 180, 551, 540, 551);
+			Drag(s, 360, 551, 60);
 			s.Do("wait 1");
 			Assert.Equal("0,0,0,1", s.Tiles());
 			Assert.Contains("result_c", s.Screen());
@@ -109,8 +110,8 @@ public class PlayTests
 			// Three moves that change the tiles but miss the key: the fail popup.
 			s.Do("number 1 - 5", "wait 3", "click GuideClose", "wait 1");
 			for (int i = 0; i < 3; i++) {
-				Pick(s, 540, 781, 540, 781);
-				Drag(s, 540, 781, 90);
+				Pick(s, 540, 911, 540, 911);
+				Drag(s, 540, 911, 90);
 				Tap(s);
 			}
 			Assert.Contains("result_f", s.Screen());
@@ -120,13 +121,13 @@ public class PlayTests
 			Assert.Equal("1,0,1,0", s.Tiles());
 
 			// A quarter turn of one tile, then a half turn of the square: the pack's last star.
-			Pick(s, 180, 421, 180, 421);
-			Drag(s, 180, 421, -90);
+			Pick(s, 180, 551, 180, 551);
+			Drag(s, 180, 551, -90);
 			Tap(s);
 			Assert.Contains("no_2", s.Screen());
 			Assert.False(record.IsUnock(GameType._2x2, 1));
-			Pick(s, 180, 781, 540, 421);
-			Drag(s, 360, 601, 170);
+			Pick(s, 180, 911, 540, 551);
+			Drag(s, 360, 731, 170);
 			s.Do("wait 1");
 			Assert.Equal("0,0,0,1", s.Tiles());
 			string screen = s.Screen();
@@ -172,8 +173,8 @@ public class PlayTests
 				record.Clear(GameType._2x2, 0, i);
 			}
 			s.Do("click GuideClose", "wait 1");
-			Pick(s, 180, 421, 540, 421);
-			Drag(s, 360, 421, 60);
+			Pick(s, 180, 551, 540, 551);
+			Drag(s, 360, 551, 60);
 			s.Do("wait 2");
 			screen = s.Screen();
 			Assert.Contains("Crown: sprite crown", screen);
@@ -196,15 +197,18 @@ public class PlayTests
 			Assert.Contains("LeftCount: sprite no_3", screen);
 			Assert.Contains("Prev: button (dimmed)", screen);
 			Assert.Contains("Next: button\n", screen);
+			// A tap on the dimmed Prev leaves it dimmed.
+			s.Do("click Prev", "wait 1");
+			Assert.Contains("Prev: button (dimmed)", s.Screen());
 
-			Pick(s, 540, 781, 540, 781);
-			Drag(s, 540, 781, 90);
-			s.Do("click Reset", "wait 2");
+			Pick(s, 540, 911, 540, 911);
+			Drag(s, 540, 911, 90);
+			s.Do("click Reset", "wait 2", "click GuideClose", "wait 1");
 			Assert.Equal("1,0,0,1", s.Tiles());
-			s.Do("click Next", "wait 3");
+			s.Do("click Next", "wait 3", "click GuideClose", "wait 1");
 			Assert.Contains("PackNumber: \"1 - 2\"", s.Screen());
 			Assert.Contains("Prev: button\n", s.Screen());
-			s.Do("click Prev", "wait 3");
+			s.Do("click Prev", "wait 3", "click GuideClose", "wait 1");
 			Assert.Contains("PackNumber: \"1 - 1\"", s.Screen());
 			s.Do("click List");
 			Assert.Contains("[PackList]", s.Screen());
@@ -216,11 +220,29 @@ public class PlayTests
 			MainColor palette = s.Manager.mainColor;
 			Color from = palette.GetColor(0);
 			Color to = s.Manager.GetColorSet(s.Manager.GetPackSet(1).colorIndex).lstColor[0];
+			new Record().Unlock(GameType._2x2, 1);
 			s.Do("number 2 - 1", "wait 0.6");
 			Color mid = palette.GetColor(0);
 			Assert.True(mid.r > from.r && mid.r < to.r && mid.b < from.b && mid.b > to.b);
 			s.Do("wait 1");
 			Assert.Equal(to, palette.GetColor(0));
+		}
+	}
+
+	[Fact]
+	public void TheBottomRowOfATallBoardTakesItsOwnTaps()
+	{
+		using (Session s = new Session()) {
+			new Record().Unlock(GameType._3x4, 0);
+			s.Do("click Levels", "click Type3x4", "click Pack 1", "wait 1");
+			Tap(s);
+			s.Do("wait 2");
+			// 3x4's bottom-left tile, the one nearest Prev.
+			Assert.Contains(" @ (120,251)", s.Screen());
+			s.Do("press 120 251", "release");
+			string screen = s.Screen();
+			Assert.Contains("Unselect: button", screen);
+			Assert.Contains("PackNumber: \"1 - 1\"", screen);
 		}
 	}
 
@@ -232,20 +254,20 @@ public class PlayTests
 			GoToPack2(s);
 			Assert.Equal("2,7,3,9", s.Tiles());
 			// One tile of four states (2-5): a quarter anticlockwise steps it down one, wrapping.
-			Pick(s, 180, 781, 180, 781);
+			Pick(s, 180, 911, 180, 911);
 			string seen = "";
 			foreach (double deg in new double[] { 10, 20, 130, 140, -20, -130, -140 }) {
-				Drag(s, 180, 781, deg);
+				Drag(s, 180, 911, deg);
 				seen += s.Board.GetTile(0).tileNumber + " ";
 			}
 			Assert.Equal("2 5 4 2 3 4 2 ", seen);
 			Tap(s);
 			Assert.Contains("no_3", s.Screen());
 			// Two tiles side by side turn only by halves, each number two steps on.
-			Pick(s, 180, 781, 540, 781);
-			Drag(s, 360, 781, 10);
+			Pick(s, 180, 911, 540, 911);
+			Drag(s, 360, 911, 10);
 			Assert.Equal("2,7,3,9", s.Tiles());
-			Drag(s, 360, 781, 20);
+			Drag(s, 360, 911, 20);
 			Assert.Equal("9,4,3,9", s.Tiles());
 		}
 	}
@@ -256,15 +278,15 @@ public class PlayTests
 		using (Session s = new Session()) {
 			s.PlayFirstPuzzle();
 			GoToPack2(s);
-			Pick(s, 180, 781, 540, 421);
-			Drag(s, 360, 601, 90);
+			Pick(s, 180, 911, 540, 551);
+			Drag(s, 360, 731, 90);
 			Assert.Equal("6,8,5,2", s.Tiles());
-			Assert.Contains("6 @ (180,781)  8 @ (540,781)", s.Screen());
-			Assert.Contains("5 @ (180,421)  2 @ (540,421)", s.Screen());
+			Assert.Contains("6 @ (180,911)  8 @ (540,911)", s.Screen());
+			Assert.Contains("5 @ (180,551)  2 @ (540,551)", s.Screen());
 			for (int i = 0; i < 4; i++) {
 				Assert.Equal(i, s.Board.GetTile(i).tileIndex);
 			}
-			Drag(s, 360, 601, -90);
+			Drag(s, 360, 731, -90);
 			Assert.Equal("2,7,3,9", s.Tiles());
 		}
 	}

@@ -9,8 +9,13 @@ using Xunit;
 // Jobs 10-14 and 17 (review, ads, remove-ads purchase, sound, leaderboard, saved progress) and their rules.
 public class ServicesTests
 {
-	// From the start screen to 3x3 pack 2 puzzle 4 (pack 1's answer board and guide dismissed).
-	static readonly string[] ToPack2Puzzle4 = { "click Levels", "click Type3x3", "click Pack 1", "wait 1", "press 360 600", "release", "wait 3", "click GuideClose", "number 2 - 4", "wait 1" };
+	// From the start screen to 3x3 pack 2 puzzle 4, the pack opened through Record (pack 1's answer
+	// board and guide dismissed).
+	static void ToPack2Puzzle4(Session s)
+	{
+		new Record().Unlock(GameType._3x3, 1);
+		s.Do("click Levels", "click Type3x3", "click Pack 1", "wait 1", "press 360 600", "release", "wait 3", "click GuideClose", "number 2 - 4", "wait 1");
+	}
 	static readonly string[] DismissAnswer = { "press 360 600", "release", "wait 3" };
 
 	static AudioSource Bgm()
@@ -51,17 +56,18 @@ public class ServicesTests
 	public void ReviewPromptOpensAtPack2Puzzle4AndKeepsTheAnswer()
 	{
 		using (Session s = new Session()) {
-			s.Do(ToPack2Puzzle4);
+			ToPack2Puzzle4(s);
 			Assert.Contains("[Review]", s.Screen());
 			Assert.Contains("OpenURL: market://details?id=", s.Do("click RateNow"));
 			Assert.True(s.Manager.GetReviewOK());
 			Assert.DoesNotContain("[Review]", s.Screen());
 		}
 		using (Session s = new Session()) {
-			s.Do(ToPack2Puzzle4);
+			ToPack2Puzzle4(s);
 			s.Do("click Later");
 			Assert.True(s.Manager.GetReviewCancel());
 			s.Do(DismissAnswer);
+			new Record().Unlock(GameType._3x3, 4);
 			s.Do("number 5 - 4", "wait 1");
 			Assert.Contains("[Review]", s.Screen());
 			s.Do("back");
@@ -79,7 +85,7 @@ public class ServicesTests
 		using (Session s = new Session()) {
 			s.PlayFirstPuzzle();
 			SetPlayTime(599.5f);
-			Assert.DoesNotContain("Ad: showing", s.Do("wait 1", "click Reset", "wait 1"));
+			Assert.DoesNotContain("Ad: showing", s.Do("wait 1", "click Reset", "wait 1", "click GuideClose", "wait 1"));
 
 			UICamera.Click(GameObject.Find("Next"));
 			PlayerLoop.Frame();
@@ -138,8 +144,8 @@ public class ServicesTests
 				Assert.Contains("Sound: button", again.Do("click SoundOn", "click Levels", "back"));
 
 				again.PlayFirstPuzzle();
-				again.Do("press 180 781", "release");
-				again.Turn(180, 781);
+				again.Do("press 180 911", "release");
+				again.Turn(180, 911);
 				again.Do("wait 2");
 				Assert.Contains("[GamePopup]", again.Screen());
 				Assert.Equal(0.2f, Bgm().volume);
@@ -157,8 +163,8 @@ public class ServicesTests
 			ClearPacks(GameType._2x2, 3, 1);
 			ClearPacks(GameType._3x3, 3);
 			s.PlayFirstPuzzle();
-			s.Do("press 180 781", "release");
-			s.Turn(180, 781);
+			s.Do("press 180 911", "release");
+			s.Turn(180, 911);
 			string said = s.Output;
 			Assert.Contains("Social: score 30 to LEADERBOARD_ID", said);
 			Assert.Contains("Social: achievement ACHIEVEMENT_ID_LEVEL_CLEAR_1 100", said);
@@ -174,7 +180,7 @@ public class ServicesTests
 			ClearPacks(GameType._2x2, 1, 1);
 			s.PlayFirstPuzzle();
 			s.Do("click Hint", "click UseHint", "click Yes", "wait 5", "click PopupClose", "wait 1", "click Home", "click MusicOff", "click SoundOff");
-			s.Do(ToPack2Puzzle4);
+			ToPack2Puzzle4(s);
 			s.Do("click Later");
 			using (Session again = Restart(s)) {
 				Assert.True(new Record().IsClear(GameType._2x2, 0, 0));

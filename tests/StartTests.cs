@@ -10,8 +10,8 @@ public class StartTests
 			s.PlayFirstPuzzle();
 			Assert.Equal("1,0,0,1", s.Tiles());
 
-			s.Do("press 180 781", "release");
-			s.Turn(180, 781);
+			s.Do("press 180 911", "release");
+			s.Turn(180, 911);
 			s.Do("wait 2");
 
 			Assert.Equal("0,0,0,1", s.Tiles());

@@ -73,25 +73,20 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    /// <summary>A tap on that object itself, at its centre on the screen: onPress, onRelease,
-    /// onClick. Nothing for an inactive object.</summary>
+    /// <summary>A tap at that object's centre on the screen, through the same hit test as Press
+    /// and Release, so whatever covers the object takes it. Nothing for an inactive object.</summary>
     public static void Click(GameObject go)
     {
-        if (go == null || !go.activeInHierarchy)
+        Camera cam = currentCamera;
+        if (go == null || !go.activeInHierarchy || cam == null)
         {
             return;
         }
-        Camera cam = currentCamera;
-        if (cam != null)
-        {
-            BoxCollider2D box = go.GetComponent<BoxCollider2D>();
-            Vector3 centre = box != null ? go.transform.TransformPoint(new Vector3(box.offset.x, box.offset.y, 0f)) : go.transform.position;
-            Vector3 p = cam.WorldToScreenPoint(centre);
-            lastTouchPosition = new Vector2(p.x, p.y);
-        }
-        Fire(go, t => t.onPress);
-        Fire(go, t => t.onRelease);
-        Fire(go, t => t.onClick);
+        BoxCollider2D box = go.GetComponent<BoxCollider2D>();
+        Vector3 centre = box != null ? go.transform.TransformPoint(new Vector3(box.offset.x, box.offset.y, 0f)) : go.transform.position;
+        Vector3 p = cam.WorldToScreenPoint(centre);
+        Press(new Vector2(p.x, p.y));
+        Release();
     }
 
     static void Fire(GameObject go, Func<UIEventTrigger, List<EventDelegate>> list)
