@@ -459,8 +459,8 @@ public class MainScene {
 		Sprite(box, "message_box", 520, 300, 140);
 		NGUITools.AddWidgetCollider(box);
 		Label(Child("MessageText", box.transform, 0, 60), "Use a hint?", 141);
-		Button("Yes", box.transform, -120, -80, hint, "ShowHint").GetComponent<UISprite>().depth = 142;
-		Button("No", box.transform, 120, -80, hint, "HideMessageBox").GetComponent<UISprite>().depth = 142;
+		Button("Yes", box.transform, -120, -80, hint, "ShowHint", null, 142);
+		Button("No", box.transform, 120, -80, hint, "HideMessageBox", null, 142);
 		UseHint useHint = box.AddComponent<UseHint>();
 		useHint.parentPopup = popupObject.GetComponent<Popup>();
 		hint.messageBox = box;
