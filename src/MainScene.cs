@@ -492,6 +492,8 @@ public class MainScene {
 		ending.brightBackground = gameManager.gamePopup.brightBackground;
 		ending.board = gameManager.boardParent.gameObject;
 		ending.aniTime = 0.5f;
+		// The ending covers the game screen, so taps beneath it reach nothing.
+		Blocker("EndingBlocker", t, 150).SetActive(true);
 
 		GameObject background = Child("EndingBackground", t);
 		Tex(background, 160).uvRect = new Rect(0, 0, 1, 1);
@@ -502,7 +504,7 @@ public class MainScene {
 		Label(endingPopupObject, "ALL CLEAR", 170);
 		EndingPopup endingPopup = endingPopupObject.AddComponent<EndingPopup>();
 		endingPopup.parentPopup = ending;
-		GameObject home = Button("EndingHome", endingPopupObject.transform, 0, -300, ending, "GoHome");
+		GameObject home = Button("EndingHome", endingPopupObject.transform, 0, -300, ending, "GoHome", null, 175);
 		home.SetActive(false);
 		endingPopup.homeButton = home;
 

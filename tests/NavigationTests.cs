@@ -170,10 +170,19 @@ public class NavigationTests
 			Assert.Contains("@ (72,1889)", screen);
 			Assert.Contains("GrowUp: sprite ending_grow_up", Shows(s, "wait 1"));
 			Assert.True(GameObject.Find("EndingBackground").GetComponent<UITexture>().uvRect.x > 0);
+			// The ending covers the game screen: taps on its buttons reach nothing.
+			string leftCount = Array.Find(screen.Split('\n'), line => line.Contains("LeftCount"));
+			screen = Shows(s, "click Hint", "click Prev", "click Reset");
+			Assert.DoesNotContain("[HintPopup]", screen);
+			Assert.Contains("PackNumber: \"1 - 1\"", screen);
+			Assert.Contains(leftCount, screen);
 			Assert.Contains("EndingHome: button", Shows(s, "wait 1"));
 
 			Assert.Equal("[StartScene]", Shows(s, "click EndingHome").Split('\n')[0]);
-			Assert.DoesNotContain("[EndingScene]", s.Screen());
+			screen = s.Screen();
+			Assert.DoesNotContain("[EndingScene]", screen);
+			Assert.DoesNotContain("[HintPopup]", screen);
+			Assert.DoesNotContain("[GameScene]", screen);
 			// The closed result popup no longer takes the back key.
 			s.Do("back");
 			Assert.True(PlayerLoop.QuitRequested);
