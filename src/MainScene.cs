@@ -222,7 +222,13 @@ public class MainScene {
 		gm.selectedFrame = SelectionSprite("SelectedFrame", boardParent.transform, "play_frame_2x2", 46, false);
 		// The unselect button is wired to Game once GameManager.Start has made it (WireGame).
 		gm.unselectButton = Button("Unselect", boardParent.transform, 0, 0, null, null);
-		gm.unselectButton.GetComponent<UISprite>().depth = 90;
+		UISprite unselect = gm.unselectButton.GetComponent<UISprite>();
+		unselect.depth = 90;
+		// Game puts it 16 units in from the frame's corner: it is sized to fit that corner, shadow and collider too.
+		unselect.width = unselect.height = 32;
+		UISprite unselectShadow = gm.unselectButton.GetComponent<ButtonEffect>().shadow.GetComponent<UISprite>();
+		unselectShadow.width = unselectShadow.height = 32;
+		NGUITools.AddWidgetCollider(gm.unselectButton);
 
 		gm.resetColllider = Blocker("ResetCollider", t, 200);
 		gm.hintCollider = Blocker("HintCollider", t, 200);

@@ -243,6 +243,11 @@ public class PlayTests
 			string screen = s.Screen();
 			Assert.Contains("Unselect: button", screen);
 			Assert.Contains("PackNumber: \"1 - 1\"", screen);
+			// A drag from inside the selected tile's upper-right quarter turns it: the unselect
+			// button keeps to the frame's corner.
+			string before = s.Tiles();
+			s.Do("press 180 310", "move 180 340", "move 50 320", "release", "wait 1");
+			Assert.NotEqual(before, s.Tiles());
 		}
 	}
 
