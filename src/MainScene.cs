@@ -221,14 +221,9 @@ public class MainScene {
 		gm.selectedOuter = SelectionSprite("SelectedOuter", boardParent.transform, "play_selected_outer", 44, true);
 		gm.selectedFrame = SelectionSprite("SelectedFrame", boardParent.transform, "play_frame_2x2", 46, false);
 		// The unselect button is wired to Game once GameManager.Start has made it (WireGame).
-		gm.unselectButton = Button("Unselect", boardParent.transform, 0, 0, null, null);
-		UISprite unselect = gm.unselectButton.GetComponent<UISprite>();
-		unselect.depth = 90;
-		// Game puts it 16 units in from the frame's corner: it is sized to fit that corner, shadow and collider too.
-		unselect.width = unselect.height = 32;
-		UISprite unselectShadow = gm.unselectButton.GetComponent<ButtonEffect>().shadow.GetComponent<UISprite>();
-		unselectShadow.width = unselectShadow.height = 32;
-		NGUITools.AddWidgetCollider(gm.unselectButton);
+		// Game puts it 16 units in from the frame's corner: it is sized to fit that corner.
+		gm.unselectButton = Button("Unselect", boardParent.transform, 0, 0, null, null, null, 10, 32);
+		gm.unselectButton.GetComponent<UISprite>().depth = 90;
 
 		gm.resetColllider = Blocker("ResetCollider", t, 200);
 		gm.hintCollider = Blocker("HintCollider", t, 200);
@@ -689,13 +684,13 @@ public class MainScene {
 	/// A button: sprite, collider, click event and the press effect that hides its shadow. A button
 	/// on a popup or the guide is drawn, and hit, above the blocker beneath it.
 	/// </summary>
-	static GameObject Button(string name, Transform parent, float x, float y, MonoBehaviour target, string method, object arg = null, int depth = 10)
+	static GameObject Button(string name, Transform parent, float x, float y, MonoBehaviour target, string method, object arg = null, int depth = 10, int size = 110)
 	{
 		GameObject go = Inactive(name, parent);
 		go.transform.localPosition = new Vector3(x, y, 0);
 		GameObject shadow = Child(name + "Shadow", go.transform, 0, -6);
-		Sprite(shadow, "button_shadow", 110, 110, depth - 1);
-		Sprite(go, "btn_" + name.ToLower(), 110, 110, depth);
+		Sprite(shadow, "button_shadow", size, size, depth - 1);
+		Sprite(go, "btn_" + name.ToLower(), size, size, depth);
 		NGUITools.AddWidgetCollider(go);
 		UIEventTrigger trigger = go.AddComponent<UIEventTrigger>();
 		if (target != null) {
