@@ -59,14 +59,14 @@ public class ButtonEffect : MonoBehaviour
 		if(shadow)
 		shadow.SetActive(false);
 		
-		// Alpha is forced to 1 because scaling the colour by 0.8 also scales its alpha.
+		// Alpha is put back to its start value, because scaling the colour by 0.8 also scales it.
 		widget.color = oldColor * 0.8f;
-		widget.alpha = 1f;
+		widget.alpha = oldColor.a;
 
 		if(widgetParent != null)
 		{
 			widgetParent.color = oldColorParent * 0.8f;
-			widgetParent.alpha = 1f;
+			widgetParent.alpha = oldColorParent.a;
 		}
 	}
 
@@ -81,12 +81,12 @@ public class ButtonEffect : MonoBehaviour
 			shadow.SetActive(false);
 			
 			widget.color = oldColor * 0.8f;
-			widget.alpha = 1f;
+			widget.alpha = oldColor.a;
 
 			if(widgetParent != null)
 			{
 				widgetParent.color = oldColorParent * 0.8f;
-				widgetParent.alpha = 1f;
+				widgetParent.alpha = oldColorParent.a;
 			}
 		}
 	}

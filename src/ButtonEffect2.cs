@@ -67,12 +67,12 @@ public class ButtonEffect2 : MonoBehaviour
 			shadow.depth = newDepth;
 
 			widget.color = oldColor * 0.8f;
-			widget.alpha = 1f;
+			widget.alpha = oldColor.a;
 			
 			if(widgetParent != null)
 			{
 				widgetParent.color = oldColorParent * 0.8f;
-				widgetParent.alpha = 1f;
+				widgetParent.alpha = oldColorParent.a;
 			}
 		}
 	}

@@ -31,6 +31,7 @@ public class GamePopupBackgroundFill : MonoBehaviour
     private void OnEnable()
     {
         tween = true;
+        currTime = 0.0f;
 
         sprite.fillAmount = 0.0f;
     }

@@ -23,6 +23,10 @@ public class HintPlayer : MonoBehaviour
 
         if (hintInfo.lstHintTile.Count == 0)
         {
+            // With no move to replay, play and input go straight back to the player.
+            game.SetCurrentGameState(GameState.Normal);
+            ISingleton<GameManager>.Instance.hintCollider.SetActive(false);
+            Destroy(this);
             yield break;
         }
 

@@ -51,6 +51,7 @@ public class HintPopup : MonoBehaviour
 
         Vector3 pos = messageBox.transform.localPosition;
         pos.y = -22 - height * 0.5f;
+        messageBox.transform.localPosition = pos;
 
         // Taller-than-wide boards need a taller background and a higher board position.
         if (board.GetBoardHeight() > board.GetBoardWidth())

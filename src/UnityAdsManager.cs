@@ -99,9 +99,10 @@ public class UnityAdsManager : MonoBehaviour
         newObj.name = "UILoading";
 
         Debug.Log(" Ads Start ");
-        // Music is paused only after Show is requested, and the result callback resumes it.
-        Advertisement.Show(null, _ShowOpt);
+        // Music is paused before Show is requested, so a result callback that comes at once still
+        // resumes it.
         ISingleton<SoundManager>.Instance.PauseBGM();
+        Advertisement.Show(null, _ShowOpt);
     }
     #endregion
 }//class

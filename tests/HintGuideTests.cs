@@ -187,6 +187,12 @@ public class HintGuideTests
 			Assert.Empty(tiles);
 			string printed = s.Do("wait 0.1");
 			Assert.Contains("GUI: Hint Error: 0331 Position: _4x4-2-3Hint Tile Index Error: 021", printed);
+
+			// A hint with no tiles, as that cell leaves it, replays nothing and hands play back.
+			s.PlayFirstPuzzle();
+			m.lstTileSet[m.lstPackSet[m.lstGameType[0][0]].lstTileSet[0]].hintInfo.lstHintTile.Clear();
+			s.Do("click Hint", "click UseHint", "click Yes", "wait 3", "press 180 551", "release");
+			Assert.Equal(ControlState.Rotate, m.game.GetCurrentState());
 		}
 	}
 
