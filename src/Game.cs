@@ -381,17 +381,17 @@ public class Game : MonoBehaviour {
 
 		selectedCurrAngle = 0;
 
-		Vector3 pivotScreen = Vector3.zero;
+		Vector3 pivotWorld = Vector3.zero;
 		foreach (int index in lstSelected)
 		{
 			Tile tile = board.GetTile(index);
-			pivotScreen += tile.transform.position;
+			pivotWorld += tile.transform.position;
 		}
 
-		// The pivot's screen position is the mean of the tiles' world positions. Finger angles are
-		// measured around it.
-		pivotScreen /= lstSelected.Count;
-		pivotScreenPos = UICamera.currentCamera.WorldToScreenPoint(pivotScreen);
+		// The pivot is the mean of the tiles' world positions. Finger angles are measured around
+		// its screen position.
+		pivotWorld /= lstSelected.Count;
+		pivotScreenPos = UICamera.currentCamera.WorldToScreenPoint(pivotWorld);
 	}
 
 	void Rotate(int factor)
@@ -529,7 +529,7 @@ public class Game : MonoBehaviour {
 		
 		// A hint always starts from 0, so its time is just the target angle scaled to
 		// tileRotationTime: 90 takes one unit and 180 takes two.
-		rotationTime = (Mathf.Abs(Mathf.Abs(desiredAngle)) / 90.0f) * property.tileRotationTime;
+		rotationTime = (Mathf.Abs(desiredAngle) / 90.0f) * property.tileRotationTime;
 	}
 
 	public void UpdatePivot()
@@ -578,9 +578,9 @@ public class Game : MonoBehaviour {
 				{
 					if (lastPickPos.x != UICamera.lastTouchPosition.x || lastPickPos.y != UICamera.lastTouchPosition.y)
 					{
-						Vector2 zero = lastPickPos - new Vector2(pivotScreenPos.x, pivotScreenPos.y);
-						Vector2 one = UICamera.lastTouchPosition - new Vector2(pivotScreenPos.x, pivotScreenPos.y);
-						float angle = Common.Angle(zero, one);
+						Vector2 prevDir = lastPickPos - new Vector2(pivotScreenPos.x, pivotScreenPos.y);
+						Vector2 currDir = UICamera.lastTouchPosition - new Vector2(pivotScreenPos.x, pivotScreenPos.y);
+						float angle = Common.Angle(prevDir, currDir);
 						Rotate2(angle);
 					}
 				}
@@ -618,35 +618,27 @@ public class Game : MonoBehaviour {
 				foreach (int index in lstSelected)
 				{
 					Tile tile = board.GetTile(index);
-					Transform t = tile.pivot.transform;
-
 					// Rotation is set absolutely, as the drag offset plus the angle the tile
 					// already had, so repeated frames do not accumulate error.
 					tile.pivot.localRotation = Quaternion.Euler(0, 0, angle + tile.currAngle);
 				}
 
 				Transform trans = selectedInner.transform;
-				Vector3 t2 = pivot;
 				// The selection sprites are shifted by the pivot around the rotation and then
 				// shifted back. This ring of sprites repeats the same pattern in Rotate2(float).
-				trans.localPosition += t2;
+				trans.localPosition += pivot;
 				trans.localRotation = Quaternion.Euler(0, 0, angle + selectedCurrAngle);
-				t2 = pivot;
-				trans.localPosition -= t2;
+				trans.localPosition -= pivot;
 
 				trans = selectedOuter.transform;
-				t2 = pivot;
-				trans.localPosition += t2;
+				trans.localPosition += pivot;
 				trans.localRotation = Quaternion.Euler(0, 0, angle + selectedCurrAngle);
-				t2 = pivot;
-				trans.localPosition -= t2;
+				trans.localPosition -= pivot;
 
 				trans = selectedFrame.transform;
-				t2 = pivot;
-				trans.localPosition += t2;
+				trans.localPosition += pivot;
 				trans.localRotation = Quaternion.Euler(0, 0, angle + selectedCurrAngle);
-				t2 = pivot;
-				trans.localPosition -= t2;
+				trans.localPosition -= pivot;
 			}
 
 			if (rotated)
@@ -701,8 +693,6 @@ public class Game : MonoBehaviour {
 					ShowResultPopup(true);
 				}
 
-				// check is not used here.
-				Tile check = board.GetTile(1);
 				int currentTutorialCheck = ISingleton<GameManager>.Instance.currTutorial;
 				//튜토리얼 6(선택한 타일을 돌림)
 				if (currentTutorialCheck == 5)
@@ -737,7 +727,7 @@ public class Game : MonoBehaviour {
 			p.localScale = Vector3.one;
 		}
 
-		int t = board.GetTileSize();
+		int tileSize = board.GetTileSize();
 		for (int yy = 0;yy < board.GetBoardHeight() ;++yy)
 		{
 			for (int xx = 0;xx < board.GetBoardWidth() ;++xx)
@@ -747,13 +737,13 @@ public class Game : MonoBehaviour {
 					Tile tile = board.GetTile(i);
 					Vector3 position = tile.transform.localPosition;
 					float xFloat = position.x;
-					float xFloatTile = xFloat / t;
+					float xFloatTile = xFloat / tileSize;
 					// The tile centre sits half a tile inside its cell, so flooring gives its
 					// column. The -0.5 nudge never crosses a cell edge.
 					int x = Mathf.FloorToInt(xFloatTile);
 					// Board y grows downward in rows, so the local y is negated.
 					float yFloat = -position.y;
-					float yFloatTile = yFloat / t;
+					float yFloatTile = yFloat / tileSize;
 					int y = Mathf.FloorToInt(yFloatTile);
 					if (xx == x && yy == y)
 					{
@@ -887,32 +877,24 @@ public class Game : MonoBehaviour {
 		foreach (int index in lstSelected)
 		{
 			Tile tile = board.GetTile(index);
-			trans = tile.transform;
 			tile.pivot.localRotation = Quaternion.Euler(0, 0, angle + tile.currAngle);
 
 		}
 
 		trans = selectedInner.transform;
-		Vector3 t2 = pivot;
-		
-		trans.localPosition += t2;
+		trans.localPosition += pivot;
 		trans.localRotation = Quaternion.Euler(0, 0, angle + selectedCurrAngle);
-		t2 = pivot;
-		trans.localPosition -= t2;
+		trans.localPosition -= pivot;
 
 		trans = selectedOuter.transform;
-		t2 = pivot;
-		trans.localPosition += t2;
+		trans.localPosition += pivot;
 		trans.localRotation = Quaternion.Euler(0, 0, angle + selectedCurrAngle);
-		t2 = pivot;
-		trans.localPosition -= t2;
+		trans.localPosition -= pivot;
 
 		trans = selectedFrame.transform;
-		t2 = pivot;
-		trans.localPosition += t2;
+		trans.localPosition += pivot;
 		trans.localRotation = Quaternion.Euler(0, 0, angle + selectedCurrAngle);
-		t2 = pivot;
-		trans.localPosition -= t2;
+		trans.localPosition -= pivot;
 		lastRotationAngle = angle;
 	}
 
