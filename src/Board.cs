@@ -205,8 +205,8 @@ public class Board : MonoBehaviour {
         if (_type != Board.BoardType.Hint)
         {
             string prefabShadow = "Prefabs/Tiles/Shadow";
-            GameObject prefab2 = Resources.Load(prefabShadow) as GameObject;
-            GameObject Shadow = GameObject.Instantiate(prefab2) as GameObject;
+            GameObject shadowPrefab = Resources.Load(prefabShadow) as GameObject;
+            GameObject Shadow = GameObject.Instantiate(shadowPrefab) as GameObject;
             Shadow.transform.parent = board.transform;
             Shadow.transform.localScale = Vector3.one;
             // The shadow is centred on the grid; for left-entering boards it sits mirrored to the
@@ -384,15 +384,15 @@ public class Board : MonoBehaviour {
 
                 tile.pivot = pivot.transform;
 
-                Vector3 tileTheme = tilePos + new Vector3(j * tileSize + board.xOffset, -i * tileSize, 0);
+                Vector3 tileLocalPos = tilePos + new Vector3(j * tileSize + board.xOffset, -i * tileSize, 0);
 
-                go.transform.localPosition = tileTheme;
+                go.transform.localPosition = tileLocalPos;
                 // Half-unit nudge applied to every tile after its grid position.
                 go.transform.localPosition += new Vector3(-0.5f, 0.5f, 0f);
                 go.transform.localScale = Vector3.one;
                 // Each quarter turn is -90 degrees, so rotation 3 gives -270 and the rounded world
                 // z angle reads 90.
-                float angle = (float)(-90 * rotNum);
+                float angle = -90 * rotNum;
 
                 go.transform.localRotation = Quaternion.Euler(0f, 0f, angle);
                 // Read back from world rotation, so it holds a 0-359 value that includes any
