@@ -469,7 +469,7 @@ public class GameManager : ISingleton<GameManager> {
 		ts.hintInfo.lstHintTile = new List<int>();
 
 		ParseTileSet(tiles, ref ts.lstTile);
-		ParseHintTile(hintTiles, (GameType)gameType, gameTypeIndex, puzzleIndex, ref ts.hintInfo.lstHintTile);
+		ParseHintTile(hintTiles, gameType, gameTypeIndex, puzzleIndex, ref ts.hintInfo.lstHintTile);
 		// ParseHintTile produces 1-based tile numbers. This converts them to 0-based board
 		// positions.
 		for (int i = 0; i < ts.hintInfo.lstHintTile.Count; i++) {
@@ -714,9 +714,8 @@ public class GameManager : ISingleton<GameManager> {
 	/// </summary>
 	void ParseHintTile(string tiles, GameType gameType, int gameTypeIndex, int puzzleIndex, ref List<int> _lstTile)
 	{
-		bool TRUE = true;
 		int gameIndex = gameTypeIndex + 1;
-		int puzzleIndex2 = puzzleIndex + 1;
+		int puzzleNumber = puzzleIndex + 1;
 		int gameTypeWidth = 2;
 		int gameTypeHeight = 2;
 		switch (gameType) {
@@ -754,40 +753,40 @@ public class GameManager : ISingleton<GameManager> {
 		}
 		
 		string hintTileNumber = tiles.Substring(0, 2);
-		string hint1 = tiles.Substring(2, 1);
-		string hint2 = tiles.Substring(3, 1);
+		string widthText = tiles.Substring(2, 1);
+		string heightText = tiles.Substring(3, 1);
 
 		int hintTileNo = 0;
-		int hintNo1 = 1;
-		int hintNo2 = 1;
+		int hintWidth = 1;
+		int hintHeight = 1;
 
 		bool success = true;
 
-		success &= (int.TryParse(hintTileNumber, out hintTileNo) == TRUE);
-		success &= (int.TryParse(hint1, out hintNo1) == TRUE);
-		success &= (int.TryParse(hint2, out hintNo2) == TRUE);
+		success &= (int.TryParse(hintTileNumber, out hintTileNo) == true);
+		success &= (int.TryParse(widthText, out hintWidth) == true);
+		success &= (int.TryParse(heightText, out hintHeight) == true);
 
 		if (success == false)
 		{
-			Debug.Log("Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleIndex2);
-			parseErrorString += "Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleIndex2;
+			Debug.Log("Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleNumber);
+			parseErrorString += "Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleNumber;
 		}
 
 		int x = (hintTileNo - 1) % gameTypeWidth;
 		int y = (hintTileNo - 1) / gameTypeWidth;
 
 		// A rectangle that runs off the right or bottom edge shrinks to the single start tile.
-		if (hintNo1 + x > gameTypeWidth ||
-		    hintNo2 + y > gameTypeHeight) {
-			Debug.Log("Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleIndex2);
-			parseErrorString += "Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleIndex2;
+		if (hintWidth + x > gameTypeWidth ||
+		    hintHeight + y > gameTypeHeight) {
+			Debug.Log("Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleNumber);
+			parseErrorString += "Hint Error: " + tiles + " Position: " + gameType + "-" + gameIndex + "-" + puzzleNumber;
 
-			hintNo1 = 1;
-			hintNo2 = 1;
+			hintWidth = 1;
+			hintHeight = 1;
 		}
 
-		for (int j = 0; j < hintNo2; j++) {
-			for (int i = 0; i < hintNo1; i++) {
+		for (int j = 0; j < hintHeight; j++) {
+			for (int i = 0; i < hintWidth; i++) {
 				int tile = hintTileNo + i + j * gameTypeWidth;
 				_lstTile.Add(tile);
 			}
@@ -1020,99 +1019,99 @@ public class GameManager : ISingleton<GameManager> {
 	{
 		int allClearCount = 4;
 
-		int packMax = (int)GameType._2x2;
-		crownInfo[packMax].current = 0;
-		crownInfo[packMax].max = lstGameType[packMax].Count;
-		for (int pi = 0; pi < lstGameType[packMax].Count; pi++) {
+		int type = (int)GameType._2x2;
+		crownInfo[type].current = 0;
+		crownInfo[type].max = lstGameType[type].Count;
+		for (int pi = 0; pi < lstGameType[type].Count; pi++) {
 			int clearCount = 0;
 			for (int gi = 0; gi < 5; gi++) {
-				if (record.IsClear((GameType)packMax, pi, gi)) {
+				if (record.IsClear((GameType)type, pi, gi)) {
 					clearCount++;
 				} 
 			}
 
 			if (clearCount > allClearCount) {
-				crownInfo[packMax].current++;
+				crownInfo[type].current++;
 			}
 		}
 
-		packMax = (int)GameType._3x3;
-		crownInfo[packMax].current = 0;
-		crownInfo[packMax].max = lstGameType[packMax].Count;
-		for (int pi = 0; pi < lstGameType[packMax].Count; pi++) {
+		type = (int)GameType._3x3;
+		crownInfo[type].current = 0;
+		crownInfo[type].max = lstGameType[type].Count;
+		for (int pi = 0; pi < lstGameType[type].Count; pi++) {
 			int clearCount = 0;
 			for (int gi = 0; gi < 5; gi++) {
-				if (record.IsClear((GameType)packMax, pi, gi)) {
+				if (record.IsClear((GameType)type, pi, gi)) {
 					clearCount++;
 				} 
 			}
 			
 			if (clearCount > allClearCount) {
-				crownInfo[packMax].current++;
+				crownInfo[type].current++;
 			}
 		}
 
-		packMax = (int)GameType._3x4;
-		crownInfo[packMax].current = 0;
-		crownInfo[packMax].max = lstGameType[packMax].Count;
-		for (int pi = 0; pi < lstGameType[packMax].Count; pi++) {
+		type = (int)GameType._3x4;
+		crownInfo[type].current = 0;
+		crownInfo[type].max = lstGameType[type].Count;
+		for (int pi = 0; pi < lstGameType[type].Count; pi++) {
 			int clearCount = 0;
 			for (int gi = 0; gi < 5; gi++) {
-				if (record.IsClear((GameType)packMax, pi, gi)) {
+				if (record.IsClear((GameType)type, pi, gi)) {
 					clearCount++;
 				} 
 			}
 			
 			if (clearCount > allClearCount) {
-				crownInfo[packMax].current++;
+				crownInfo[type].current++;
 			}
 		}
 
-		packMax = (int)GameType._4x4;
-		crownInfo[packMax].current = 0;
-		crownInfo[packMax].max = lstGameType[packMax].Count;
-		for (int pi = 0; pi < lstGameType[packMax].Count; pi++) {
+		type = (int)GameType._4x4;
+		crownInfo[type].current = 0;
+		crownInfo[type].max = lstGameType[type].Count;
+		for (int pi = 0; pi < lstGameType[type].Count; pi++) {
 			int clearCount = 0;
 			for (int gi = 0; gi < 5; gi++) {
-				if (record.IsClear((GameType)packMax, pi, gi)) {
+				if (record.IsClear((GameType)type, pi, gi)) {
 					clearCount++;
 				} 
 			}
 			
 			if (clearCount > allClearCount) {
-				crownInfo[packMax].current++;
+				crownInfo[type].current++;
 			}
 		}
 
-		packMax = (int)GameType._4x5;
-		crownInfo[packMax].current = 0;
-		crownInfo[packMax].max = lstGameType[packMax].Count;
-		for (int pi = 0; pi < lstGameType[packMax].Count; pi++) {
+		type = (int)GameType._4x5;
+		crownInfo[type].current = 0;
+		crownInfo[type].max = lstGameType[type].Count;
+		for (int pi = 0; pi < lstGameType[type].Count; pi++) {
 			int clearCount = 0;
 			for (int gi = 0; gi < 5; gi++) {
-				if (record.IsClear((GameType)packMax, pi, gi)) {
+				if (record.IsClear((GameType)type, pi, gi)) {
 					clearCount++;
 				} 
 			}
 			
 			if (clearCount > allClearCount) {
-				crownInfo[packMax].current++;
+				crownInfo[type].current++;
 			}
 		}
 
-		packMax = (int)GameType._5x5;
-		crownInfo[packMax].current = 0;
-		crownInfo[packMax].max = lstGameType[packMax].Count;
-		for (int pi = 0; pi < lstGameType[packMax].Count; pi++) {
+		type = (int)GameType._5x5;
+		crownInfo[type].current = 0;
+		crownInfo[type].max = lstGameType[type].Count;
+		for (int pi = 0; pi < lstGameType[type].Count; pi++) {
 			int clearCount = 0;
 			for (int gi = 0; gi < 5; gi++) {
-				if (record.IsClear((GameType)packMax, pi, gi)) {
+				if (record.IsClear((GameType)type, pi, gi)) {
 					clearCount++;
 				} 
 			}
 			
 			if (clearCount > allClearCount) {
-				crownInfo[packMax].current++;
+				crownInfo[type].current++;
 			}
 		}
 	}
@@ -1146,22 +1145,22 @@ public class GameManager : ISingleton<GameManager> {
 		int ret = 0;
 
 		for (int ti = 0; ti < 6; ti++) {
-			GameType packMax = (GameType)ti;
+			GameType gameType = (GameType)ti;
 
-			int tileSetCount = 0;
+			int packCount = 0;
 
 			for (int pi = 0; pi < this.GetPackCount(); pi++) {
 				PackSet ps = this.lstPackSet [pi];
 				
-				if (packMax == ps.gameType) {
-					tileSetCount++;
+				if (gameType == ps.gameType) {
+					packCount++;
 				}
 			}
 
-			for (int gi = 0; gi < tileSetCount; gi++) {
+			for (int gi = 0; gi < packCount; gi++) {
 				bool isAllClear = true;
 				for (int ti2 = 0; ti2 < 5; ti2++) {
-					if (record.IsClear(packMax, gi, ti2)) {
+					if (record.IsClear(gameType, gi, ti2)) {
 						ret++;
 					} else {
 						isAllClear = false;
@@ -1760,21 +1759,21 @@ public class GameManager : ISingleton<GameManager> {
 	bool CheckLevelClear(ref List<GameType> lstGameType) {
 		bool isClear = true;
 		for (int gi = 0; gi < lstGameType.Count; gi++) {
-			GameType packMax = lstGameType[gi];
+			GameType gameType = lstGameType[gi];
 			
-			int tileSetCount = 0;
+			int packCount = 0;
 			
 			for (int pi = 0; pi < this.GetPackCount(); pi++) {
 				PackSet ps = this.lstPackSet [pi];
 				
-				if (packMax == ps.gameType) {
-					tileSetCount++;
+				if (gameType == ps.gameType) {
+					packCount++;
 				}
 			}
 
-			for (int gi2 = 0; gi2 < tileSetCount; gi2++) {
+			for (int gi2 = 0; gi2 < packCount; gi2++) {
 				for (int ti = 0; ti < 5; ti++) {
-					if (record.IsClear(packMax, gi2, ti) == false) {
+					if (record.IsClear(gameType, gi2, ti) == false) {
 						isClear = false;
 						break;
 					}
@@ -1797,21 +1796,21 @@ public class GameManager : ISingleton<GameManager> {
 	bool CheckStarCount(ref List<GameType> lstGameType, int checkCount) {
 		int count = 0;
 		for (int gi = 0; gi < lstGameType.Count; gi++) {
-			GameType packMax = lstGameType[gi];
+			GameType gameType = lstGameType[gi];
 			
-			int tileSetCount = 0;
+			int packCount = 0;
 			
 			for (int pi = 0; pi < this.GetPackCount(); pi++) {
 				PackSet ps = this.lstPackSet [pi];
 				
-				if (packMax == ps.gameType) {
-					tileSetCount++;
+				if (gameType == ps.gameType) {
+					packCount++;
 				}
 			}
 			
-			for (int gi2 = 0; gi2 < tileSetCount; gi2++) {
+			for (int gi2 = 0; gi2 < packCount; gi2++) {
 				for (int ti = 0; ti < 5; ti++) {
-					if (record.IsClear(packMax, gi2, ti)) {
+					if (record.IsClear(gameType, gi2, ti)) {
 						count++;
 					}
 				}
@@ -1826,22 +1825,22 @@ public class GameManager : ISingleton<GameManager> {
 	bool CheckCrownCount(ref List<GameType> lstGameType, int checkCount) {
 		int count = 0;
 		for (int gi = 0; gi < lstGameType.Count; gi++) {
-			GameType packMax = lstGameType[gi];
+			GameType gameType = lstGameType[gi];
 			
-			int tileSetCount = 0;
+			int packCount = 0;
 			
 			for (int pi = 0; pi < this.GetPackCount(); pi++) {
 				PackSet ps = this.lstPackSet [pi];
 				
-				if (packMax == ps.gameType) {
-					tileSetCount++;
+				if (gameType == ps.gameType) {
+					packCount++;
 				}
 			}
 			
-			for (int gi2 = 0; gi2 < tileSetCount; gi2++) {
+			for (int gi2 = 0; gi2 < packCount; gi2++) {
 				bool isAllClear = true;
 				for (int ti = 0; ti < 5; ti++) {
-					if (record.IsClear(packMax, gi2, ti) == false) {
+					if (record.IsClear(gameType, gi2, ti) == false) {
 						isAllClear = false;
 					}
 				}
