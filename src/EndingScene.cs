@@ -54,7 +54,7 @@ public class EndingScene : MonoBehaviour
     {
         // Start positions are captured once here; OnDisable restores them so each run replays from
         // the same layout.
-        aniInfo = new AniInfo[5];
+        aniInfo = new AniInfo[(int)AniState.Max];
         aniInfo[0].go = popup;
         aniInfo[0].startPos = popup.transform.localPosition;
         aniInfo[0].endPos = new Vector3(1000, 0, 0);
