@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 and 9: hints (popup, confirm box, replay, free hint) and the guides with their tutorial
+/// Hints (popup, confirm box, replay, free hint) and the guides with their tutorial
 /// overlays; then the rules they rest on.
 /// </summary>
 public class HintGuideTests

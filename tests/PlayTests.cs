@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2, 5, 6 and 7 (play on, solving, the result popup, the game screen), then their rules.
+// Play on, solving, the result popup and the game screen, then their rules.
 public class PlayTests
 {
 	// Tile centres on a 2x2 board: x 180 | 540, y 911 (top) | 551 (bottom).

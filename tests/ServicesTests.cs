@@ -6,7 +6,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10-14 and 17 (review, ads, remove-ads purchase, sound, leaderboard, saved progress) and their rules.
+// Review, ads, remove-ads purchase, sound, leaderboard and saved progress, and their rules.
 public class ServicesTests
 {
 	// From the start screen to 3x3 pack 2 puzzle 4, the pack opened through Record (pack 1's answer
